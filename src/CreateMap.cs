@@ -261,7 +261,7 @@ public void Reset(){
 				// Bonuses are only placed on tiles not taken by an island. The tile then records
 				// its state and the bonus object so that both can be cleared later.
 				if(GetComponent<CreateMap>().GridList[bonus[0].MapBonusList[i].GridNumber].GetComponent<GridItem>().canMove == false){
-					if(bonus[0].MapBonusList[i].Bonusstate == MapBonusInfo.BonusState.Wave){
+					if(bonus[0].MapBonusList[i].Bonusstate == MapBonusInfo.BonusState.Waves){
 						Transform part = Instantiate(Ms.Waves, new Vector3(0,0,0), Quaternion.Euler(90f,0f,0f)) as Transform;
 						BonusAndLands.Add(part);
 						part.position = GetComponent<CreateMap>().GridList[bonus[0].MapBonusList[i].GridNumber].transform.position;

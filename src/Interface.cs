@@ -349,7 +349,7 @@ public class Interface : MonoBehaviour {
 							}
 							
 						}
-						else if(hit.collider.GetComponent<GridItem>().gridState!=	GridItem.GridState.Empty)
+						else if(hit.collider.GetComponent<GridItem>().gridState!=	GridItem.GridState.Sea)
 						{
 							Show(hit.collider.GetComponent<GridItem>().transform);
 							showBonusInfo= true;
@@ -1115,7 +1115,7 @@ public class Interface : MonoBehaviour {
 						if(GetComponent<FBHandler>().Everyplay && GetComponent<EveryplayHandler>().hasRecord)
 						{
 							if(GUI.Button(new Rect(Screen.width/2 - Button_W*1.8f, Button_T + Button_W*1.5f, Button_W*1.75f,Button_W/2 ),"",FBshare)){
-							GetComponent<FBHolder>().FBLogin(0);
+							GetComponent<FBHandler>().FBLogin(0);
 							}
 							
 							if(GUI.Button(new Rect(Screen.width/2 + Button_W*0.1f, Button_T + Button_W*1.5f, Button_W*1.75f,Button_W/2 ),"",EveryReplay)){
@@ -1126,7 +1126,7 @@ public class Interface : MonoBehaviour {
 						{
 							//Facebook
 							if(GUI.Button(new Rect(Screen.width/2 - Button_W*0.875f, Button_T + Button_W*1.5f, Button_W*1.75f,Button_W/2 ),"",FBshare)){
-								GetComponent<FBHolder>().FBLogin(0);
+								GetComponent<FBHandler>().FBLogin(0);
 								}
 						}
 						
@@ -1206,7 +1206,7 @@ public class Interface : MonoBehaviour {
 						if(GetComponent<FBHandler>().Everyplay && GetComponent<EveryplayHandler>().hasRecord)
 						{
 							if(GUI.Button(new Rect(Screen.width/2 - Button_W*1.8f, Button_T + Button_W*1.5f, Button_W*1.75f,Button_W/2 ),"",FBshare)){
-							GetComponent<FBHolder>().FBLogin(0);
+							GetComponent<FBHandler>().FBLogin(0);
 							}
 							
 							if(GUI.Button(new Rect(Screen.width/2 + Button_W*0.1f, Button_T + Button_W*1.5f, Button_W*1.75f,Button_W/2 ),"",EveryReplay)){
@@ -1217,7 +1217,7 @@ public class Interface : MonoBehaviour {
 						{
 							//Facebook
 							if(GUI.Button(new Rect(Screen.width/2 - Button_W*0.875f, Button_T + Button_W*1.5f, Button_W*1.75f,Button_W/2 ),"",FBshare)){
-								GetComponent<FBHolder>().FBLogin(0);
+								GetComponent<FBHandler>().FBLogin(0);
 								}
 						}
 						

@@ -71,7 +71,7 @@ using System.Collections.Generic;
     	/// All sizes are fractions of Screen.width, so the layout scales with the screen width
     	/// alone. On a 1024-wide screen Button_W is about 95 px and Button_B is 10 px.
     	/// </summary>
-    	void Start()
+    	public void Start()
         {
 			Logo_W = 0.5f * Screen.width;
 			Logo_H = 0.31347656f * Screen.width;
@@ -205,7 +205,7 @@ using System.Collections.Generic;
 				GUI.Label(new Rect(OB_B, OB_B ,OB_B * 11.5f, OB_B * 4), "" + playerMaster.TotalScorePoints, ScoreBox);
 				
 				if (GUI.Button(new Rect(Screen.width - OB_B * 51, OB_B ,OB_B * 10, OB_B * 10), "", ButtonInvites) && !quitopen){
-                    GetComponent<FBHolder>().FBLogin(1);
+                    GetComponent<FBHandler>().FBLogin(1);
 				}
 				if (GUI.Button(new Rect(Screen.width - OB_B * 41, OB_B ,OB_B * 10, OB_B * 10), "", ButtonArchie) && !quitopen){
                     GetComponent<GameCenter>().OpenAchievement();
@@ -627,7 +627,7 @@ using System.Collections.Generic;
 				|| gameMaster.levelState == GameMaster.LevelState.Loading){
 					GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), LoadBG);
 					GUI.Label(new Rect(0,Screen.height/2 - Tut_W100/3, Screen.width, Tut_W100), "Loading..", TextInfoTitleMiddle);
-			}else if(gameMaster.levelState == GameMaster.LevelState.Start){
+			}else if(gameMaster.levelState == GameMaster.LevelState.LoadGame){
 				
 				GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), PictureBG);
 				if (ShowLogo){
@@ -642,7 +642,7 @@ using System.Collections.Generic;
 			}
 			
 			// The demo banner is drawn on top of every state except the start screen.
-			if(gameMaster.demo && gameMaster.levelState != GameMaster.LevelState.Start){
+			if(gameMaster.demo && gameMaster.levelState != GameMaster.LevelState.LoadGame){
 				GUI.Label(new Rect(0, Screen.height - Tut_W100 * 0.7f, Screen.width, Tut_W100 * 0.7f), "10 level demo version", TextInfoTitleMiddle);
 			}
 			

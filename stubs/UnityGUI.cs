@@ -1,0 +1,80 @@
+// Stand-in for Unity's immediate-mode GUI (UnityEngine is not here): nothing is drawn; each call is
+// recorded with its absolute rectangle, text and style so the host can show what is on screen, and
+// a button reports the tap that ends inside it.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	[System.Serializable]
+	public class GUIStyle
+	{
+		public string name = "";
+		public int fontSize;
+		public RectOffset padding = new RectOffset();
+	}
+
+	/// <summary>One thing drawn in a frame: its kind, absolute rectangle, text and style or texture name.</summary>
+	public class GUIItem
+	{
+		public string kind;
+		public Rect rect;
+		public string text;
+		public string style;
+
+		public override string ToString()
+		{
+			return kind + " [" + rect.x.ToString("0") + "," + rect.y.ToString("0") + " " + rect.width.ToString("0") + "x" + rect.height.ToString("0") + "] \"" + text + "\" " + style;
+		}
+	}
+
+	public static class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		internal static List<GUIItem> drawn = new List<GUIItem>();
+		internal static List<GUIItem> lastFrame = new List<GUIItem>();
+		static Vector2 offset;
+
+		internal static void BeginFrame()
+		{
+			lastFrame = drawn;
+			drawn = new List<GUIItem>();
+		}
+
+		static Rect Record(string kind, Rect rect, string text, string style)
+		{
+			Rect absolute = new Rect(rect.x + offset.x, rect.y + offset.y, rect.width, rect.height);
+			drawn.Add(new GUIItem { kind = kind, rect = absolute, text = text, style = style });
+			return absolute;
+		}
+
+		static string Name(Object o) { return o == null ? "none" : o.name; }
+
+		/// <summary>True in the frame in which a tap ends inside the button.</summary>
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			Rect absolute = Record("Button", position, text, style.name);
+			foreach (Touch touch in Input.touches)
+				if (touch.phase == TouchPhase.Ended && absolute.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)))
+					return true;
+			return false;
+		}
+
+		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, text, style.name); }
+		public static void Box(Rect position, string text, GUIStyle style) { Record("Box", position, text, style.name); }
+		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, "", Name(image)); }
+
+		/// <summary>Runs the window's function at once, with the window's origin as offset.</summary>
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
+		{
+			Record("Window " + id, clientRect, text, style.name);
+			Vector2 outer = offset;
+			offset = new Vector2(outer.x + clientRect.x, outer.y + clientRect.y);
+			func(id);
+			offset = outer;
+			return clientRect;
+		}
+
+		public static void BringWindowToFront(int windowID) { }
+	}
+}
