@@ -143,7 +143,7 @@ public class Loadgame : MonoBehaviour {
 			}
 		}
 		WaterHandler waterHandler = water.GetComponent<WaterHandler>();
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < 3; i++) {
 			waterHandler.WaterList.Add(new Sprite { name = "Water" + i });
 		}
 

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does, from a prefs file holding the given values.</summary>
+static class Game
+{
+	public static GameObject Master { get { return GameObject.FindWithTag("GameMaster"); } }
+	public static T Get<T>() { return Master.GetComponent<T>(); }
+
+	public static void Start(Dictionary<string, int> prefs = null, int width = 1024, int height = 576)
+	{
+		Host.Reset();
+		Host.Echo = false;
+		Screen.width = width;
+		Screen.height = height;
+		UnityEngine.Random.InitState(1);
+		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "seabattle-test-prefs.txt");
+		PlayerPrefs.DeleteAll();
+		foreach (KeyValuePair<string, int> p in prefs ?? new Dictionary<string, int>()) PlayerPrefs.SetInt(p.Key, p.Value);
+		Host.Register("Lobby", Loadgame.LobbyScene);
+		Host.Register("Loadgame", Loadgame.LoadgameScene);
+		Host.Load("Lobby");
+		Host.Wait(2);
+	}
+
+	/// <summary>A player who has done the tutorials and reached the given level.</summary>
+	public static void StartAt(int level) { Start(new Dictionary<string, int> { { "PlayerLevel", level }, { "PlayerTutCompleet", 6 } }); }
+
+	public static GUIItem Find(string text, string style = null)
+	{
+		return Host.Drawn.FirstOrDefault(i => i.text == text && (style == null || i.style == style));
+	}
+
+	public static bool Shows(string text, string style = null) { return Find(text, style) != null; }
+
+	public static void Tap(string text, string style = null)
+	{
+		GUIItem item = Find(text, style);
+		Assert.True(item != null, "not on screen: " + text + " " + style);
+		Host.Tap(item.rect.center.x, item.rect.center.y);
+		Host.Frames(2);
+	}
+
+	public static bool Logged(string part) { return Host.Log.Any(l => l.Contains(part)); }
+}
