@@ -32,13 +32,17 @@ namespace UnityEngine
 		public delegate void WindowFunction(int id);
 
 		internal static List<GUIItem> drawn = new List<GUIItem>();
-		internal static List<GUIItem> lastFrame = new List<GUIItem>();
 		static Vector2 offset;
+		static bool tapUsed;
+		static int windowDepth;
+		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
 
 		internal static void BeginFrame()
 		{
-			lastFrame = drawn;
 			drawn = new List<GUIItem>();
+			tapUsed = false;
+			lastWindows = windows;
+			windows = new List<Rect>();
 		}
 
 		static Rect Record(string kind, Rect rect, string text, string style)
@@ -50,13 +54,19 @@ namespace UnityEngine
 
 		static string Name(Object o) { return o == null ? "none" : o.name; }
 
-		/// <summary>True in the frame in which a tap ends inside the button.</summary>
+		/// <summary>
+		/// True in the frame in which a tap ends inside the button. The first button drawn under the
+		/// tap takes it, and windows (as last drawn) cover the buttons outside them.
+		/// </summary>
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Rect absolute = Record("Button", position, text, style.name);
 			foreach (Touch touch in Input.touches)
-				if (touch.phase == TouchPhase.Ended && absolute.Contains(new Vector2(touch.position.x, Screen.height - touch.position.y)))
-					return true;
+			{
+				Vector2 point = new Vector2(touch.position.x, Screen.height - touch.position.y);
+				if (!tapUsed && touch.phase == TouchPhase.Ended && absolute.Contains(point) && (windowDepth > 0 || !lastWindows.Exists(w => w.Contains(point))))
+					return tapUsed = true;
+			}
 			return false;
 		}
 
@@ -67,10 +77,12 @@ namespace UnityEngine
 		/// <summary>Runs the window's function at once, with the window's origin as offset.</summary>
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
-			Record("Window " + id, clientRect, text, style.name);
+			windows.Add(Record("Window " + id, clientRect, text, style.name));
 			Vector2 outer = offset;
 			offset = new Vector2(outer.x + clientRect.x, outer.y + clientRect.y);
+			windowDepth++;
 			func(id);
+			windowDepth--;
 			offset = outer;
 			return clientRect;
 		}

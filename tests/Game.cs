@@ -12,7 +12,7 @@ static class Game
 	public static GameObject Master { get { return GameObject.FindWithTag("GameMaster"); } }
 	public static T Get<T>() { return Master.GetComponent<T>(); }
 
-	public static void Start(Dictionary<string, int> prefs = null, int width = 1024, int height = 576)
+	public static void Start(Dictionary<string, int> prefs = null, int width = 1024, int height = 576, bool keep = false)
 	{
 		Host.Reset();
 		Host.Echo = false;
@@ -20,7 +20,7 @@ static class Game
 		Screen.height = height;
 		UnityEngine.Random.InitState(1);
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "seabattle-test-prefs.txt");
-		PlayerPrefs.DeleteAll();
+		if (!keep) PlayerPrefs.DeleteAll();
 		foreach (KeyValuePair<string, int> p in prefs ?? new Dictionary<string, int>()) PlayerPrefs.SetInt(p.Key, p.Value);
 		Host.Register("Lobby", Loadgame.LobbyScene);
 		Host.Register("Loadgame", Loadgame.LoadgameScene);
@@ -34,6 +34,20 @@ static class Game
 	public static GUIItem Find(string text, string style = null)
 	{
 		return Host.Drawn.FirstOrDefault(i => i.text == text && (style == null || i.style == style));
+	}
+
+	/// <summary>Opens a level's fleet set-up from the lobby.</summary>
+	public static void Open(int level)
+	{
+		Tap("" + level, "LobbyButton" + (level > Get<GameMaster>().Level ? "" : "Compleet"));
+	}
+
+	public static List<GUIItem> Drawn(string style) { return Host.Drawn.Where(i => i.style == style).ToList(); }
+
+	public static void Tap(GUIItem item)
+	{
+		Host.Tap(item.rect.center.x, item.rect.center.y);
+		Host.Frames(2);
 	}
 
 	public static bool Shows(string text, string style = null) { return Find(text, style) != null; }
