@@ -116,6 +116,7 @@ public class Loadgame : MonoBehaviour {
 		master.GetComponent<TouchControl>().Creator = creator;
 		master.GetComponent<TouchControl>().CameraMove = cam;
 		master.GetComponent<TouchControl>().MainCamera = cam;
+		master.GetComponent<TouchControl>().canControl = true;
 		master.GetComponent<FBHandler>().Facebook = true;
 
 		Interface hud = master.GetComponent<Interface>();
@@ -219,7 +220,7 @@ public class Loadgame : MonoBehaviour {
 	static void Blank (object target) {
 		foreach (FieldInfo field in target.GetType().GetFields()) {
 			if (field.GetValue(target) != null) continue;
-			if (field.FieldType == typeof(Sprite)) field.SetValue(target, new Sprite { name = field.Name });
+			if (field.FieldType == typeof(Sprite)) field.SetValue(target, new Sprite { name = target is SpriteRenderer ? ((Component)target).name : field.Name });
 			else if (typeof(Texture).IsAssignableFrom(field.FieldType)) field.SetValue(target, new Texture2D(1, 1) { name = field.Name });
 		}
 	}
