@@ -10,10 +10,13 @@ namespace UnityEngine
 	public static class Time
 	{
 		public const float fixedDeltaTime = 0.02f;
+		// A frame lasts a hair over 0.02 s, as real frames never last an exact step: countdowns
+		// that test for crossing zero then cross it instead of landing on it.
+		const float frame = 0.0200001f;
 		internal static double timeAsDouble;
 		internal static double levelLoadTime;
 		public static float timeScale = 1;
-		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
+		public static float deltaTime { get { return frame * timeScale; } }
 		public static float time { get { return (float)timeAsDouble; } }
 		public static float timeSinceLevelLoad { get { return (float)(timeAsDouble - levelLoadTime); } }
 		internal static void Advance() { timeAsDouble += deltaTime; }

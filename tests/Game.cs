@@ -62,3 +62,39 @@ static class Game
 
 	public static bool Logged(string part) { return Host.Log.Any(l => l.Contains(part)); }
 }
+
+/// <summary>Plays a level through the screen: tiles are tapped where the camera shows them.</summary>
+static class Battle
+{
+	public static Teams Teams { get { return Game.Get<Teams>(); } }
+	public static List<GameObject> Grid { get { return Game.Get<GameMaster>().Creator.GetComponent<CreateMap>().GridList; } }
+	public static GridItem Tile(int n) { return Grid[n].GetComponent<GridItem>(); }
+
+	/// <summary>Opens the level, fills its first slots from the first ships in the picker, starts it and waits for the player's first turn.</summary>
+	public static void Start(int reached, int level, int ships = 1)
+	{
+		Game.StartAt(reached);
+		Game.Open(level);
+		GUIItem window = Game.Drawn("trans").First();
+		for (int i = 0; i < ships; i++)
+			Game.Tap(Host.Drawn.First(b => b.style == "Button" && b.rect.y == window.rect.y));
+		Game.Tap("Start");
+		Host.Wait(5);
+	}
+
+	public static void TapTile(int n)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(Grid[n].transform.position);
+		Host.Tap(p.x, Screen.height - p.y);
+		Host.Frames(2);
+	}
+
+	public static bool PlayersTurn { get { return Teams.ActiveBoat != null && Teams.ActiveBoat.tag == "TeamA" && !Game.Get<GameMaster>().Creator.GetComponent<Pad>().canMove == false; } }
+
+	/// <summary>Runs frames until the player's ship has its turn and its reachable tiles are shown.</summary>
+	public static void WaitForPlayer(float seconds = 60)
+	{
+		for (int i = 0; i < seconds * 50 && !(Teams.ActiveBoat != null && Teams.ActiveBoat.tag == "TeamA" && Grid.Skip(1).Any(g => g.GetComponent<GridItem>().Active)); i++) Host.Frame();
+		Host.Wait(0.5f);
+	}
+}
