@@ -80,4 +80,138 @@ public class BattleTests
 		Assert.True(Game.Get<PlayerMaster>().curDoneDamage > 0);
 		Assert.True(Game.Get<Interface>().ProcentB < 100);
 	}
+
+	static float Gap(GameObject a, GameObject b) { return Vector3.Distance(a.transform.position, b.transform.position); }
+
+	[Fact]
+	public void TheQueueRunsThroughEveryUnitShowsTheNextTwoAndAnEnemyClosesIn()
+	{
+		Battle.Start(3, 4);
+		Battle.WaitForPlayer();
+		Teams teams = Battle.Teams;
+		Assert.Same(teams.ActiveList[0].transform, teams.NextShip1);
+		Assert.Same(teams.ActiveList[1].transform, teams.NextShip2);
+		GameObject player = teams.TeamA[0];
+		float before = teams.TeamB.Min(b => Gap(b, player));
+		Battle.TapTile(player.GetComponent<Boat>().StartNumber);
+		Assert.True(Game.Logged("Go next!"));
+		List<Transform> seen = new List<Transform>();
+		for (int i = 0; i < 3000 && seen.Count < teams.AllList.Count + 1; i++)
+		{
+			if (seen.Count == 0 || seen[seen.Count - 1] != teams.ActiveBoat) seen.Add(teams.ActiveBoat);
+			Host.Frame();
+			if (teams.ActiveBoat.tag == "TeamA" && seen.Count > 1) break;
+		}
+		Assert.Equal(teams.AllList.Select(u => u.transform), seen);
+		Assert.True(teams.TeamB.Min(b => Gap(b, player)) < before || player.GetComponent<Boat>().curHealth < player.GetComponent<Boat>().maxHealth);
+	}
+
+	[Fact]
+	public void TowersShootAnOpposingShipInReachAndTakeHits()
+	{
+		Battle.Start(9, 10, 2);
+		Teams teams = Battle.Teams;
+		Tower enemyTower = teams.TowerTeamB[0].GetComponent<Tower>();
+		Boat ship = teams.TeamA[0].GetComponent<Boat>();
+		enemyTower.TowerTargets[0].GetComponent<GridItem>().BoatOnGrid = ship.gameObject;
+		Battle.RunUntil(() => Game.Logged(enemyTower.name + " Shot a player!"));
+		Host.Wait(0.5f);
+		Assert.True(ship.curHealth < ship.maxHealth);
+		Host.Wait(1.5f);
+		Assert.NotSame(enemyTower.transform, teams.ActiveBoat);
+		Assert.Equal(18, enemyTower.TowerTargets.Count);
+
+		enemyTower.GetHitByPlayer(10);
+		Assert.Equal(enemyTower.maxHealth - 10, enemyTower.curHealth);
+		enemyTower.GetHitByPlayer(enemyTower.curHealth + 1);
+		Host.Frames(2);
+		Assert.Equal(1, Game.Get<PlayerMaster>().TowerDestroyed);
+		Assert.True(enemyTower == null);
+		Assert.True(Battle.Tile(114).BoatOnGrid == null);
+	}
+
+	[Fact]
+	public void BonusButtonsShowFromTheirLevelAndSpendStockOnTheActiveShip()
+	{
+		Battle.Start(5, 6);
+		Battle.WaitForPlayer();
+		Assert.True(Game.Shows("", "BonusCannonx1"));
+		Assert.False(Game.Shows("", "BonusHealthx1") || Game.Shows("", "BonusHealthx1Locked"));
+		BonusesInfo stock = Game.Get<LevelStatsInfo>().BonusesList[0];
+		int cannons = stock.CannonX1Turn;
+		Assert.True(Game.Shows("" + cannons, "BonusQualtity"));
+		Boat ship = Battle.Teams.ActiveBoat.GetComponent<Boat>();
+		Game.Tap("", "BonusCannonx1");
+		Assert.Equal(cannons - 1, stock.CannonX1Turn);
+		Assert.Equal(ship.Damage, ship.Attackbonus);
+		Assert.True(ship.BonusSprite.activeSelf);
+		Game.Tap("", "BonusCannonx1");
+		Assert.Equal(cannons - 1, stock.CannonX1Turn);
+
+		GUIItem button = Game.Find("", "BonusCannonx1");
+		Host.Hold(button.rect.center.x, button.rect.center.y, 0.5f);
+		Host.Frames(1);
+		Assert.True(Game.Get<Interface>().ShowActiveBonus);
+	}
+
+	[Fact]
+	public void AddBonusGivesOneAtATimeAndRoundBonusesLast()
+	{
+		Battle.Start(3, 4);
+		Boat ship = Battle.Teams.TeamA[0].GetComponent<Boat>();
+		int damage = ship.Damage, defence = (int)ship.Defence;
+		ship.AddBonus(3);
+		Assert.Equal(defence, ship.Defensebonus);
+		ship.AddBonus(1);
+		Assert.Equal(0, ship.Attackbonus);
+		ship.Defensebonus = 0;
+		ship.BonusActive = false;
+		ship.AddBonus(4);
+		Assert.Equal(damage * 2, ship.Damage);
+		Assert.True(ship.Round);
+		ship.BonusActive = false;
+		ship.AddBonus(5);
+		Assert.Equal(defence, (int)ship.Defence);
+		ship.curHealth = 1;
+		ship.AddBonus(2);
+		Assert.Equal(1, ship.curHealth);
+	}
+
+	[Fact]
+	public void DamageFallsWithDefenceAndTheTilesWaveOrWhirlBonus()
+	{
+		Battle.Start(3, 4);
+		Boat ship = Battle.Teams.TeamA[0].GetComponent<Boat>();
+		ship.Defence = 20;
+		ship.WaveBonus = 20;
+		ship.curHealth = ship.maxHealth = 100;
+		ship.GetAttacked(10, Battle.Teams.TeamB[0]);
+		Assert.Equal(95, ship.curHealth);
+		Battle.Tile(ship.StartNumber).gridState = GridItem.GridState.Wave;
+		ship.GetAttacked(10, Battle.Teams.TeamB[0]);
+		Assert.Equal(92, ship.curHealth);
+		ship.Defensebonus = 60;
+		ship.CounterDamage(10);
+		Assert.Equal(91, ship.curHealth);
+		Assert.Equal(0, ship.Defensebonus);
+	}
+
+	[Fact]
+	public void ALongPressShowsTheShipsValuesAndATapClosesThem()
+	{
+		Battle.Start(3, 4);
+		Battle.WaitForPlayer();
+		Boat ship = Battle.Teams.TeamA[0].GetComponent<Boat>();
+		Vector3 p = Camera.main.WorldToScreenPoint(ship.transform.position);
+		Host.Hold(p.x, Screen.height - p.y, 0.5f);
+		Transform window = Game.Get<Interface>().ShipInfoWindow;
+		Assert.True(window.gameObject.activeSelf);
+		Assert.Equal(ship.Name, window.GetComponent<ShipObjectInfo>().Title.GetComponent<TextMesh>().text);
+		Assert.Equal("" + ship.curHealth, window.GetComponent<ShipObjectInfo>().Health.GetComponent<TextMesh>().text);
+		Assert.Equal("" + ship.RangeAttack, window.GetComponent<ShipObjectInfo>().Range.GetComponent<TextMesh>().text);
+		Assert.Equal(5, ship.StartNumber);
+		Host.Tap(10, 300);
+		Host.Frames(2);
+		Assert.False(window.gameObject.activeSelf);
+	}
 }

@@ -97,4 +97,18 @@ static class Battle
 		for (int i = 0; i < seconds * 50 && !(Teams.ActiveBoat != null && Teams.ActiveBoat.tag == "TeamA" && Grid.Skip(1).Any(g => g.GetComponent<GridItem>().Active)); i++) Host.Frame();
 		Host.Wait(0.5f);
 	}
+
+	/// <summary>Runs frames until the condition holds, ending each of the player's turns by tapping the active ship.</summary>
+	public static void RunUntil(System.Func<bool> done, float seconds = 120)
+	{
+		for (int i = 0; i < seconds * 50 && !done(); i++)
+		{
+			if (Teams.ActiveBoat != null && Teams.ActiveBoat.tag == "TeamA" && Grid.Skip(1).Any(g => g.GetComponent<GridItem>().Active) && Game.Get<Interface>().StartMoveDone)
+			{
+				Host.Wait(0.5f);
+				TapTile(Teams.ActiveBoat.GetComponent<Boat>().StartNumber);
+			}
+			Host.Frame();
+		}
+	}
 }
