@@ -322,14 +322,15 @@ public class GameLevel : MonoBehaviour {
 
 
 	/// <summary>
-	/// Stops spawning and clears the tile offset. It does not touch nextWave or any units already
-	/// spawned.
+	/// Stops spawning and clears the tile offset and the wave count. It does not touch any units
+	/// already spawned.
 	/// </summary>
 	public void Reset()
 	{
 		Play = false;
 		Startup = false;
 		countboats = 0;
+		nextWave = 0;
 	}
 
 
