@@ -101,6 +101,8 @@ public class Loadgame : MonoBehaviour {
 		control.Music2 = Make("Music2", cam.transform, typeof(AudioSource));
 		control.Music1.GetComponent<AudioSource>().clip = AudioClip.Create("Music1", 44100 * 120, 2, 44100, false);
 		control.Music2.GetComponent<AudioSource>().clip = AudioClip.Create("Music2", 44100 * 120, 2, 44100, false);
+		control.Music1.GetComponent<AudioSource>().enabled = false;
+		control.Music2.GetComponent<AudioSource>().enabled = false;
 
 		//GameMaster
 		GameMaster gm = master.GetComponent<GameMaster>();
