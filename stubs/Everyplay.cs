@@ -7,12 +7,9 @@ public static class Everyplay
 {
 	public enum FaceCamPreviewOrigin { TopLeft }
 
-	// Nothing is uploaded here, so the upload events are never raised.
-#pragma warning disable CS0067
 	public static event Action<int> UploadDidStart;
 	public static event Action<int, float> UploadDidProgress;
 	public static event Action<int> UploadDidComplete;
-#pragma warning restore CS0067
 	public static event Action RecordingStarted;
 	public static event Action RecordingStopped;
 	public static event Action<bool> FaceCamRecordingPermission;
@@ -117,8 +114,28 @@ public static class Everyplay
 		UnityEngine.Debug.Log("Everyplay: showing the Everyplay page");
 	}
 
+	// Sharing uploads the last recording, so the upload events follow.
 	public static void ShowSharingModal()
 	{
-		UnityEngine.Debug.Log("Everyplay: showing the sharing dialog");
+		UnityEngine.Debug.Log("Everyplay: showing the sharing dialog; uploading video 1");
+		if (UploadDidStart != null)
+			UploadDidStart(1);
+		if (UploadDidProgress != null)
+			UploadDidProgress(1, 0.5f);
+		if (UploadDidComplete != null)
+			UploadDidComplete(1);
+	}
+
+	// A new run of the host (a test) starts with no handlers and nothing recording.
+	internal static void Reset()
+	{
+		UploadDidStart = null;
+		UploadDidProgress = null;
+		UploadDidComplete = null;
+		RecordingStarted = null;
+		RecordingStopped = null;
+		FaceCamRecordingPermission = null;
+		readyForRecording = null;
+		recording = false;
 	}
 }

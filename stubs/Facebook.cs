@@ -19,7 +19,7 @@ public static class FB
 {
 	public static string AppId { get { return "standin"; } }
 
-	public static bool IsLoggedIn { get; private set; }
+	public static bool IsLoggedIn { get; internal set; }
 
 	public static void Login(string scope, FacebookDelegate callback)
 	{

@@ -39,6 +39,8 @@ public static class Host
 		Input.touches = new Touch[0];
 		Social.achievements.Clear();
 		Social.scores.Clear();
+		Everyplay.Reset();
+		FB.IsLoggedIn = false;
 		PlayerPrefs.Reload();
 		Log.Clear();
 	}

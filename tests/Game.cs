@@ -71,9 +71,11 @@ static class Battle
 	public static GridItem Tile(int n) { return Grid[n].GetComponent<GridItem>(); }
 
 	/// <summary>Opens the level, fills its first slots from the first ships in the picker, starts it and waits for the player's first turn.</summary>
-	public static void Start(int reached, int level, int ships = 1)
+	public static void Start(int reached, int level, int ships = 1, string pref = null)
 	{
-		Game.StartAt(reached);
+		Dictionary<string, int> prefs = new Dictionary<string, int> { { "PlayerLevel", reached }, { "PlayerTutCompleet", 6 } };
+		if (pref != null) prefs[pref] = 1;
+		Game.Start(prefs);
 		Game.Open(level);
 		GUIItem window = Game.Drawn("trans").First();
 		for (int i = 0; i < ships; i++)
