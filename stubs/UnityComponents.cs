@@ -73,20 +73,6 @@ namespace UnityEngine
 		static float Max(params float[] values) { return values.Max(v => Mathf.Abs(v)); }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-
-		internal override float Hit(Ray ray)
-		{
-			Vector3 o = ray.origin - (transform.position + center);
-			float b = Vector3.Dot(o, ray.direction), c = Vector3.Dot(o, o) - radius * radius, disc = b * b - c;
-			if (disc < 0) return float.PositiveInfinity;
-			float t = -b - Mathf.Sqrt(disc);
-			return t >= 0 ? t : (-b + Mathf.Sqrt(disc) >= 0 ? 0 : float.PositiveInfinity);
-		}
-	}
-
 	public static class Physics
 	{
 		/// <summary>Hits the nearest enabled collider on an active object.</summary>
@@ -166,7 +152,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public float time;
-		public bool loop;
 
 		public bool isPlaying { get { return enabled && gameObject.activeInHierarchy && (clip == null || time < clip.length); } }
 

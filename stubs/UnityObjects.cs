@@ -24,7 +24,6 @@ namespace UnityEngine
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
-		public static void Destroy(Object obj, float t) { Engine.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Engine.Root(obj).dontDestroy = true; }
 
 		public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, null); }
@@ -135,7 +134,6 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal double resumeAt;
-		internal Coroutine waitFor;
 		internal bool done;
 	}
 
@@ -159,6 +157,7 @@ namespace UnityEngine
 		}
 
 		public static void print(object message) { Debug.Log(message); }
+
 	}
 
 	public class Transform : Component
@@ -234,8 +233,7 @@ namespace UnityEngine
 			if (m == null || c.destroyed) return false;
 			try
 			{
-				object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
-				if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
+				m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
 			}
 			catch (TargetInvocationException e)
 			{
@@ -303,7 +301,6 @@ namespace UnityEngine
 				return;
 			}
 			c.resumeAt = Time.time;
-			c.waitFor = c.routine.Current as Coroutine;
 			if (c.routine.Current is WaitForSeconds wait) c.resumeAt = Time.timeAsDouble + wait.seconds;
 		}
 
@@ -345,7 +342,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) c.done = true;
-				if (!c.done && Time.timeAsDouble >= c.resumeAt - 1e-9 && (c.waitFor == null || c.waitFor.done)) Step(c);
+				if (!c.done && Time.timeAsDouble >= c.resumeAt - 1e-9) Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);
 			GUI.BeginFrame();

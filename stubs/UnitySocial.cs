@@ -9,8 +9,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IAchievement
 	{
-		string id { get; }
-		double percentCompleted { get; }
 	}
 
 	public interface IScore
@@ -31,12 +29,11 @@ namespace UnityEngine
 {
 	public static class Social
 	{
-		class Entry : IAchievement, IScore
+		class Entry : IScore
 		{
-			public string id { get; set; }
-			public double percentCompleted { get; set; }
+			public long value;
 			public string userID { get { return "local"; } }
-			public string formattedValue { get { return ((long)percentCompleted).ToString(); } }
+			public string formattedValue { get { return value.ToString(); } }
 			public DateTime date { get; set; }
 		}
 
@@ -73,7 +70,7 @@ namespace UnityEngine
 
 		public static void LoadScores(string leaderboardID, Action<IScore[]> callback)
 		{
-			callback(scores.Where(s => s.Key == leaderboardID).Select(s => (IScore)new Entry { percentCompleted = s.Value, date = DateTime.Now }).ToArray());
+			callback(scores.Where(s => s.Key == leaderboardID).Select(s => (IScore)new Entry { value = s.Value, date = DateTime.Now }).ToArray());
 		}
 
 		public static void ShowAchievementsUI()
