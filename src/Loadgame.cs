@@ -15,7 +15,7 @@ public class Loadgame : MonoBehaviour {
 		templates = Make("Prefabs", null);
 		DontDestroyOnLoad(templates);
 
-		GameObject master = Make("GameMaster", null, typeof(GameMaster), typeof(LevelStatsInfo), typeof(Items), typeof(PlayerMaster), typeof(GameLevel), typeof(Teams), typeof(Tutorial), typeof(Lobby), typeof(Interface), typeof(TouchControl), typeof(GameCenter), typeof(FBHandler), typeof(EveryplayHandler));
+		GameObject master = Make("GameMaster", null, typeof(GameMaster), typeof(LevelStatsInfo), typeof(Items), typeof(PlayerMaster), typeof(GameLevel), typeof(Teams), typeof(Tutorial), typeof(Lobby), typeof(TouchControl), typeof(Interface), typeof(GameCenter), typeof(FBHandler), typeof(EveryplayHandler));
 		GameObject creator = Make("Creator", null, typeof(CreateMap), typeof(Pad), typeof(PadAttackRange), typeof(AutoMove), typeof(MapSetup));
 		GameObject cam = Make("Camera", null, typeof(Camera), typeof(CameraControl));
 		GameObject plugins = Make("Plugins", null, typeof(UnityAdsCall));
@@ -91,11 +91,9 @@ public class Loadgame : MonoBehaviour {
 		}
 
 		//Camera
-		cam.transform.position = new Vector3(18, 9, -7.3f);
-		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 		CameraControl control = cam.GetComponent<CameraControl>();
 		control.GameMaster = master;
-		control.Rain = Make("Rain", cam.transform);
+		control.Rain = Make("Rain", cam.transform, typeof(SpriteRenderer));
 		control.Rain.SetActive(false);
 		control.Music1 = Make("Music1", cam.transform, typeof(AudioSource));
 		control.Music2 = Make("Music2", cam.transform, typeof(AudioSource));
@@ -103,6 +101,8 @@ public class Loadgame : MonoBehaviour {
 		control.Music2.GetComponent<AudioSource>().clip = AudioClip.Create("Music2", 44100 * 120, 2, 44100, false);
 		control.Music1.GetComponent<AudioSource>().enabled = false;
 		control.Music2.GetComponent<AudioSource>().enabled = false;
+		cam.transform.position = new Vector3(18, 9, -7.3f);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 
 		//GameMaster
 		GameMaster gm = master.GetComponent<GameMaster>();
@@ -152,9 +152,13 @@ public class Loadgame : MonoBehaviour {
 
 		LoadProgress(gm);
 
-		// Art: every picture a script leaves empty gets a blank placeholder named after its field.
+		// Art: every picture a script leaves empty gets a blank placeholder named after its field,
+		// or after its object for a sprite renderer, down through the children.
 		foreach (GameObject go in new GameObject[] { master, creator, cam, grid, boat.gameObject, tower.gameObject, cannonBall.gameObject, setup.Waves.gameObject, setup.Wirle.gameObject }) {
-			foreach (Component c in go.GetComponents<Component>()) Blank(c);
+			Placeholders(go.transform);
+		}
+		foreach (IslandInfo island in setup.IslandList) {
+			Placeholders(island.Island);
 		}
 
 		foreach (GameObject go in new GameObject[] { master, creator, cam, plugins, soundWave, water, sprites }) {
@@ -216,6 +220,13 @@ public class Loadgame : MonoBehaviour {
 	static void Rings<T> (List<T> rings, int count) where T : new() {
 		while (rings.Count < count) {
 			rings.Add(new T());
+		}
+	}
+
+	static void Placeholders (Transform t) {
+		foreach (Component c in t.gameObject.GetComponents<Component>()) Blank(c);
+		for (int i = 0; i < t.childCount; i++) {
+			Placeholders(t.GetChild(i));
 		}
 	}
 

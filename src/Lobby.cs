@@ -300,8 +300,7 @@ using System.Collections.Generic;
 					}
 				}
 				if(ScrollLevels > Screen.width && ScrollLevels < Screen.width * 3){
-					// Page 2 holds levels 21 to 30. Update moves curLevelbox only between 0 and 1
-					// by swipe, so this page is reached only through the Lerp or a drag.
+					// Page 2 holds levels 21 to 30.
 					gridindex = 20;
 					for (int b = 0; b < 2; b++){
 						for (int a = 0; a < 5; a++){
@@ -656,7 +655,9 @@ using System.Collections.Generic;
 		/// </summary>
 		void ArrowLeftGUI(){
 
-			if (GUI.Button(new Rect(Tut_W100 * 0.3f + leftmoveX, Screen.height/2 - Tut_W100/4, Tut_W100 * 0.5f, Tut_W100 * 0.5f), "" , ArrowLeft)){
+			if (GUI.Button(new Rect(Tut_W100 * 0.3f + leftmoveX, Screen.height/2 - Tut_W100/4, Tut_W100 * 0.5f, Tut_W100 * 0.5f), "" , ArrowLeft) && !quitopen && curLevelbox > 0){
+				curLevelbox--;
+				LevelsChange = true;
 			}
 			
 			if(leftleft){
@@ -675,7 +676,9 @@ using System.Collections.Generic;
 		bool leftleft;
 		void ArrowRightGUI(){
 
-			if (GUI.Button(new Rect(Screen.width - Tut_W100 * 0.7f - rightmoveX, Screen.height/2 - Tut_W100/4, Tut_W100 * 0.5f, Tut_W100 * 0.5f), "" , ArrowRight)){
+			if (GUI.Button(new Rect(Screen.width - Tut_W100 * 0.7f - rightmoveX, Screen.height/2 - Tut_W100/4, Tut_W100 * 0.5f, Tut_W100 * 0.5f), "" , ArrowRight) && !quitopen && curLevelbox < 2){
+				curLevelbox++;
+				LevelsChange = true;
 			}
 			
 			if(rightleft){
@@ -1009,13 +1012,13 @@ using System.Collections.Generic;
 
 						Vector2 dif = new Vector2(startPosition.x,startPosition.y) - new Vector2(currentPosition.x,currentPosition.y);
 						// A swipe needs more than 100 px at over 1000 px per second. Swiping left
-						// moves to the next page and swiping right to the previous one, limited to
-						// pages 0 and 1.
+						// moves to the next page and swiping right to the previous one, across
+						// pages 0 to 2.
 						if(distanceFromStartToEnd > 100 && effectiveSpeed > 1000){
 							float swipeADC = dif.x;
 						  if(swipeADC > 0){
 							Debug.Log("Left");
-					 		if(curLevelbox < 1){
+					 		if(curLevelbox < 2){
 						 		curLevelbox++;
 						 		LevelsChange = true;
 						 	}

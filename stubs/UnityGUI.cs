@@ -1,6 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI (UnityEngine is not here): nothing is drawn; each call is
 // recorded with its absolute rectangle, text and style so the host can show what is on screen, and
-// a button reports the tap that ends inside it.
+// a button reports a press that began on it and ends inside it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,6 +34,7 @@ namespace UnityEngine
 		internal static List<GUIItem> drawn = new List<GUIItem>();
 		static Vector2 offset;
 		static bool tapUsed;
+		static int buttonCount, hotButton = -1;
 		static int windowDepth;
 		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
 
@@ -41,6 +42,8 @@ namespace UnityEngine
 		{
 			drawn = new List<GUIItem>();
 			tapUsed = false;
+			buttonCount = 0;
+			if (System.Array.Exists(Input.touches, t => t.phase == TouchPhase.Began)) hotButton = -1;
 			lastWindows = windows;
 			windows = new List<Rect>();
 		}
@@ -55,17 +58,24 @@ namespace UnityEngine
 		static string Name(Object o) { return o == null ? "none" : o.name; }
 
 		/// <summary>
-		/// True in the frame in which a tap ends inside the button. The first button drawn under the
-		/// tap takes it, and windows (as last drawn) cover the buttons outside them.
+		/// True in the frame in which a touch ends inside the button, when it began on the same button
+		/// (buttons are told apart by the order they are drawn in, as Unity's control ids). The first
+		/// button drawn under a touch takes it, and windows (as last drawn) cover the buttons outside them.
 		/// </summary>
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
 			Rect absolute = Record("Button", position, text, style.name);
+			int id = buttonCount++;
 			foreach (Touch touch in Input.touches)
 			{
 				Vector2 point = new Vector2(touch.position.x, Screen.height - touch.position.y);
-				if (!tapUsed && touch.phase == TouchPhase.Ended && absolute.Contains(point) && (windowDepth > 0 || !lastWindows.Exists(w => w.Contains(point))))
-					return tapUsed = true;
+				if (tapUsed || !absolute.Contains(point) || (windowDepth == 0 && lastWindows.Exists(w => w.Contains(point)))) continue;
+				if (touch.phase == TouchPhase.Began)
+				{
+					hotButton = id;
+					tapUsed = true;
+				}
+				else if (touch.phase == TouchPhase.Ended && hotButton == id) return tapUsed = true;
 			}
 			return false;
 		}

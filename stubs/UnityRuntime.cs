@@ -64,7 +64,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 	}
 
-	/// <summary>Integer prefs kept in a file (one key and value a line), so progress survives a restart.</summary>
+	/// <summary>Integer prefs kept in a file (a line each: the key, a tab and the value), so progress survives a restart.</summary>
 	public static class PlayerPrefs
 	{
 		public static string path = Environment.GetEnvironmentVariable("SEABATTLE_PREFS")

@@ -210,8 +210,9 @@ public class BattleTests
 		Assert.Equal("" + ship.curHealth, window.GetComponent<ShipObjectInfo>().Health.GetComponent<TextMesh>().text);
 		Assert.Equal("" + ship.RangeAttack, window.GetComponent<ShipObjectInfo>().Range.GetComponent<TextMesh>().text);
 		Assert.Equal(5, ship.StartNumber);
-		Host.Tap(10, 300);
-		Host.Frames(2);
+		Battle.TapTile(Enumerable.Range(1, 150).Last(n => Battle.Tile(n).Active && Battle.Tile(n).BoatOnGrid == null));
+		Host.Wait(3);
 		Assert.False(window.gameObject.activeSelf);
+		Assert.Equal(5, ship.StartNumber);
 	}
 }

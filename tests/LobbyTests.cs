@@ -18,13 +18,22 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void SwipingMovesBetweenPagesAndSnaps()
+	public void SwipesAndArrowsMoveAcrossTheThreePagesAndSnap()
 	{
 		Game.StartAt(3);
-		Host.Drag(800, 300, 300, 300);
+		Host.Drag(200, 230, 600, 230);
+		Host.Wait(2);
+		Assert.Equal(GameMaster.LevelState.Lobby, Game.Get<GameMaster>().levelState);
+		Game.Tap("", "ArrowRight");
 		Host.Wait(2);
 		Assert.True(Game.Shows("11", "LobbyButtonLocked"));
 		Assert.False(Game.Shows("1", "LobbyButtonCompleet"));
+		Host.Drag(800, 300, 300, 300);
+		Host.Wait(2);
+		Assert.True(Game.Shows("21", "LobbyButtonLocked"));
+		Game.Tap("", "ArrowLeft");
+		Host.Wait(2);
+		Assert.True(Game.Shows("11", "LobbyButtonLocked"));
 		Host.Drag(300, 300, 800, 300);
 		Host.Wait(2);
 		Assert.True(Game.Shows("1", "LobbyButtonCompleet"));

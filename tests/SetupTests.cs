@@ -19,6 +19,9 @@ public class SetupTests
 		Game.StartAt(3);
 		Game.Open(4);
 		GUIItem first = Picker()[0];
+		Host.Drag(first.rect.x + 40, first.rect.center.y, Picker()[1].rect.center.x, first.rect.center.y);
+		Host.Wait(1);
+		Assert.All(Slots, s => Assert.Equal(0, s.ShipType));
 		int stock = Game.Get<Items>().ShipList[0].UnlockList[3].MaxQuantity;
 		Assert.Equal("" + stock, Game.Drawn("TextQuantity")[0].text);
 		for (int i = 0; i < stock + 1; i++) Game.Tap(first);
