@@ -424,8 +424,6 @@ public class Boat : MonoBehaviour {
             GameMaster.GetComponent<PlayerMaster>().curDoneDamage -= adj;
         }
 
-        GameMaster.GetComponent<Teams>().UpdateHealthStats();
-
         if (adj != 0)
         {
            Transform DamageTextCloned;
@@ -435,8 +433,8 @@ public class Boat : MonoBehaviour {
         }
 
 
-// Death needs health strictly below zero. Exactly 0 leaves the boat alive with an empty bar.
-if (curHealth < 0)
+// Death comes at 0 health.
+if (curHealth <= 0)
  {
     curHealth = 0; 
     if (Dead == false)
@@ -476,6 +474,7 @@ if (curHealth < 0)
  // Overheal is clamped, and maxHealth is kept at least 1 so the ratios below never divide by zero.
  if (curHealth > maxHealth) {curHealth = maxHealth;}
  if (maxHealth < 1) {maxHealth = 1;}
+        GameMaster.GetComponent<Teams>().UpdateHealthStats();
 
         float hundredpros = 0.18554688f * Screen.width;
         // For example, with a width of 1024 the full tag bar is 190 px. The sprite scale runs from

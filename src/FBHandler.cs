@@ -15,14 +15,16 @@ public class FBHandler : MonoBehaviour {
 
 	private List<object> scoresList;
 	private Dictionary<string, string> profile;
+	private int loginId;
 
 	/// <summary>
-	/// Without a session this only starts login, and the id is not kept, so AuthCallback always
-	/// posts the feed story. With a session, 0 posts the story and 1 opens the invite dialog.
+	/// Without a session this starts login and keeps the id for AuthCallback. With a session, 0
+	/// posts the story and 1 opens the invite dialog.
 	/// </summary>
 	public void FBLogin(int id) {
 		if (!FB.IsLoggedIn)
 		{
+			loginId = id;
 			FB.Login("email,publish_actions", AuthCallback);
 		}
 		else if (id == 0)
@@ -43,7 +45,7 @@ public class FBHandler : MonoBehaviour {
 		if (FB.IsLoggedIn)
 		{
 			Debug.Log("FB Login worked!");
-			ShareWithFriends();
+			FBLogin(loginId);
 		}
 		else
 		{

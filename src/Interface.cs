@@ -419,8 +419,8 @@ public class Interface : MonoBehaviour {
 		}
 		else if(MiddleCamMove)
 		{
-			g.Camera.transform.position = Vector3.MoveTowards(g.Camera.transform.position, new Vector3(13.8f,9f,-7.3f), Time.deltaTime*7);
-			if(g.Camera.transform.position == new Vector3(13.8f,9f,-7.3f))
+			g.Camera.transform.position = Vector3.MoveTowards(g.Camera.transform.position, new Vector3(13.8f + g.Camera.GetComponent<CameraControl>().MoveWaveX,9f,-7.3f), Time.deltaTime*7);
+			if(g.Camera.transform.position == new Vector3(13.8f + g.Camera.GetComponent<CameraControl>().MoveWaveX,9f,-7.3f))
 			{
 				MiddleCamMove =false;
 			}
@@ -489,9 +489,9 @@ public class Interface : MonoBehaviour {
 		GameMaster g = GetComponent<GameMaster>();
 		
 		int numberBonus=1;
-		// Unlike the others this slot is also capped below level 30, so from level 30 on the next
-		// slots move one place to the right.
-		if(g.PlayLevel > 5 && g.PlayLevel<30)
+		// The slots follow the buttons as OnGUI draws them from the right: Health, Defense,
+		// Defense round, Cannon, Cannon round.
+		if(g.PlayLevel > 10)
 		{
 			// Slot n sits at Screen.width - n*(4*Button_B + OB_B). On a 1024 px width Button_B is
 			// 20 and OB_B is 10, so slot 1 starts at x = 934 and is 80 px square.
@@ -502,23 +502,6 @@ public class Interface : MonoBehaviour {
 				Button_B*4);
 			// GUI rects use a top-left origin but touch positions use a bottom-left origin, so
 			// this test is made against touch coordinates.
-			if(Active.Contains(Input.GetTouch(0).position)) 
-			{
-				ShowActiveBonus=true;
-				ShowNumber = numberBonus;
-
-				this.ActiveBonusInfo = "Attack 1 turn \n multiplier x1";
-			}
-			numberBonus++;
-		}
-		
-		if(g.PlayLevel > 10)
-		{
-			Rect Active = new Rect(
-				Screen.width - (Button_B*4+OB_B)*numberBonus,
-				OB_B, 
-				Button_B*4,
-				Button_B*4);
 			if(Active.Contains(Input.GetTouch(0).position)) 
 			{
 				ShowActiveBonus=true;
@@ -542,6 +525,40 @@ public class Interface : MonoBehaviour {
 				ShowNumber = numberBonus;
 
 				this.ActiveBonusInfo = "Defense 1 turn \n multiplier x1";
+			}
+			numberBonus++;
+		}
+		
+		if(g.PlayLevel > 25)
+		{
+			Rect Active = new Rect(
+				Screen.width - (Button_B*4+OB_B)*numberBonus,
+				OB_B, 
+				Button_B*4,
+				Button_B*4);
+			if(Active.Contains(Input.GetTouch(0).position)) 
+			{
+				ShowActiveBonus=true;
+				ShowNumber = numberBonus;
+
+				this.ActiveBonusInfo = "Defense hole round \n multiplier x1";
+			}
+			numberBonus++;
+		}
+		
+		if(g.PlayLevel > 5)
+		{
+			Rect Active = new Rect(
+				Screen.width - (Button_B*4+OB_B)*numberBonus,
+				OB_B, 
+				Button_B*4,
+				Button_B*4);
+			if(Active.Contains(Input.GetTouch(0).position)) 
+			{
+				ShowActiveBonus=true;
+				ShowNumber = numberBonus;
+
+				this.ActiveBonusInfo = "Attack 1 turn \n multiplier x1";
 			}
 			numberBonus++;
 		}
@@ -1186,10 +1203,12 @@ public class Interface : MonoBehaviour {
 				//Continue
 				if(GUI.Button(new Rect(Screen.width/2+Button_W*0.5f, Button_T + Button_B*1.5f ,Button_W,Button_W),"",FBnext)){
 				// Reset runs before PlayLevel++, so SetupPlayLevel builds the next level on a
-				// cleared state.
+				// cleared state. After the last level it leads to the lobby, as Home does.
 				GetComponent<GameMaster>().Reset();
+				if(GetComponent<GameMaster>().PlayLevel < 30){
 				GetComponent<GameMaster>().PlayLevel++;
 				GetComponent<GameMaster>().SetupPlayLevel();
+				}else{GetComponent<GameMaster>().IsLobby();}
 				}
 				
 				//ribbon
@@ -1425,11 +1444,14 @@ public class Interface : MonoBehaviour {
 			GameMaster g = GetComponent<GameMaster>();
 			
 			GetComponent<GameMaster>().isSkip = false;
-			// Scoring the skip happens before Reset and the level increment.
+			// Scoring the skip happens before Reset and the level increment; after the last level
+			// the skip leads to the lobby.
 			GetComponent<PlayerMaster>().SkipScore();
 			GetComponent<GameMaster>().Reset();
+			if(g.PlayLevel < 30){
 			g.PlayLevel++;
 			GetComponent<GameMaster>().SetupPlayLevel();
+			}else{g.IsLobby();}
 		}
 	}
 	

@@ -312,8 +312,6 @@ public class Tower : MonoBehaviour {
 			GameMaster.GetComponent<PlayerMaster>().curDoneDamage += -adj;
 		}
 
-		GameMaster.GetComponent<Teams>().UpdateHealthStats(); 
-
 		if(adj != 0)
 		{
 			var textPopUp = Instantiate(DamageText, new Vector3(transform.position.x, transform.position.y, transform.position.z + 1.3f), transform.rotation) as Transform;
@@ -321,9 +319,8 @@ public class Tower : MonoBehaviour {
 			textPopUp.GetComponent<TextDamage>().target = transform;
 		}
 		
-		// Death fires only below zero, so a tower left at exactly 0 health stays alive; Dead keeps
-		// the kill count and explosion from running twice.
-		if (curHealth < 0)
+		// Death fires at 0 health; Dead keeps the kill count and explosion from running twice.
+		if (curHealth <= 0)
 		{
 			curHealth = 0;
 
@@ -365,6 +362,7 @@ public class Tower : MonoBehaviour {
 		{
 			maxHealth = 1;
 		}
+		GameMaster.GetComponent<Teams>().UpdateHealthStats(); 
 		
 		// Example: at 60 of 120 health the on-screen length is 25 and the bar's x scale is 0.25.
 		var cal = 0.18554688f * Screen.width;

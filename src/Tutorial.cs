@@ -126,7 +126,7 @@ public class Tutorial : MonoBehaviour {
 			GetComponent<Interface>().TouchTimer = 1.4f;
 			PlayerCanMove = false;
 		}
-		else if (TutCompleet == 5)
+		else if (TutCompleet == 6)
 		{
 			enabled = false;
 		}

@@ -42,6 +42,9 @@ namespace UnityEngine
 		{
 			drawn = new List<GUIItem>();
 			tapUsed = false;
+			// Each pass starts outside any window, even when a script threw inside one last frame.
+			offset = Vector2.zero;
+			windowDepth = 0;
 			buttonCount = 0;
 			if (System.Array.Exists(Input.touches, t => t.phase == TouchPhase.Began)) hotButton = -1;
 			lastWindows = windows;

@@ -123,7 +123,7 @@ public class BattleTests
 
 		enemyTower.GetHitByPlayer(10);
 		Assert.Equal(enemyTower.maxHealth - 10, enemyTower.curHealth);
-		enemyTower.GetHitByPlayer(enemyTower.curHealth + 1);
+		enemyTower.GetHitByPlayer(enemyTower.curHealth);
 		Host.Frames(2);
 		Assert.Equal(1, Game.Get<PlayerMaster>().TowerDestroyed);
 		Assert.True(enemyTower == null);
@@ -152,6 +152,21 @@ public class BattleTests
 		Host.Hold(button.rect.center.x, button.rect.center.y, 0.5f);
 		Host.Frames(1);
 		Assert.True(Game.Get<Interface>().ShowActiveBonus);
+
+		Battle.Start(26, 27);
+		Battle.WaitForPlayer();
+		stock = Game.Get<LevelStatsInfo>().BonusesList[0];
+		int rounds = stock.CannonX1Round;
+		foreach (string[] bonus in new[] { new[] { "BonusHealthx1", "Heal your ship" }, new[] { "BonusDefensex1", "Defense 1 turn" }, new[] { "BonusDefensex1Round", "Defense hole round" }, new[] { "BonusCannonx1", "Attack 1 turn" }, new[] { "BonusCannonx1Round", "Attack hole round" } })
+		{
+			button = Game.Find("", bonus[0]);
+			Host.Hold(button.rect.center.x, button.rect.center.y, 0.5f);
+			Host.Frames(1);
+			Assert.StartsWith(bonus[1], Game.Drawn("ActiveBonusWindow")[0].text);
+			Host.Tap(900, 50);
+			Host.Frames(2);
+		}
+		Assert.Equal(rounds, stock.CannonX1Round);
 	}
 
 	[Fact]
@@ -194,6 +209,12 @@ public class BattleTests
 		ship.CounterDamage(10);
 		Assert.Equal(91, ship.curHealth);
 		Assert.Equal(0, ship.Defensebonus);
+
+		Boat enemy = Battle.Teams.TeamB[0].GetComponent<Boat>();
+		enemy.AddjustCurrentHealth(-10000, false);
+		Assert.InRange(Game.Get<Interface>().ProcentB, 0, 99);
+		ship.AddjustCurrentHealth(-ship.curHealth, false);
+		Assert.True(ship.Dead);
 	}
 
 	[Fact]

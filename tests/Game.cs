@@ -36,9 +36,14 @@ static class Game
 		return Host.Drawn.FirstOrDefault(i => i.text == text && (style == null || i.style == style));
 	}
 
-	/// <summary>Opens a level's fleet set-up from the lobby.</summary>
+	/// <summary>Opens a level's fleet set-up from the lobby, paging on with the arrow.</summary>
 	public static void Open(int level)
 	{
+		for (int page = 0; page < (level - 1) / 10; page++)
+		{
+			Tap("", "ArrowRight");
+			Host.Wait(2);
+		}
 		Tap("" + level, "LobbyButton" + (level > Get<GameMaster>().Level ? "" : "Compleet"));
 	}
 

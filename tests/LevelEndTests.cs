@@ -25,11 +25,21 @@ public class LevelEndTests
 		Assert.Equal(4, PlayerPrefs.GetInt("PlayerLevel"));
 		Assert.Equal(score, PlayerPrefs.GetInt("PlayerLevel4"));
 		Assert.True(Game.Logged("Social: score " + score));
+		Game.Tap("", "FBshare");
+		Assert.True(Game.Logged("Facebook: would post to feed"));
 		Game.Tap("", "FBnext");
 		Assert.Equal(GameMaster.LevelState.StartLevel, gm.levelState);
 		Assert.Equal(5, gm.PlayLevel);
 		Assert.Empty(Battle.Teams.AllList);
 		Assert.Empty(Battle.Grid);
+
+		Battle.Start(29, 30);
+		Battle.WaitForPlayer();
+		foreach (GameObject tower in Battle.Teams.TowerTeamB.ToList()) tower.GetComponent<Tower>().GetHitByPlayer(10000);
+		Sink(Battle.Teams.TeamB);
+		Game.Tap("", "FBnext");
+		Assert.Equal(GameMaster.LevelState.Lobby, Game.Get<GameMaster>().levelState);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -89,6 +99,16 @@ public class LevelEndTests
 		Assert.Equal(4, PlayerPrefs.GetInt("PlayerLevel"));
 		Assert.Equal(5, gm.PlayLevel);
 		Assert.Equal(GameMaster.LevelState.StartLevel, gm.levelState);
+
+		Battle.Start(29, 30);
+		Battle.WaitForPlayer();
+		Game.Get<PlayerMaster>().levelAttemp = true;
+		Game.Get<PlayerMaster>().levelAttempts = 2;
+		Sink(Battle.Teams.TeamA);
+		Game.Tap("Skip");
+		Assert.Equal(30, Game.Get<GameMaster>().Level);
+		Assert.Equal(GameMaster.LevelState.Lobby, Game.Get<GameMaster>().levelState);
+		Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -109,6 +129,9 @@ public class LevelEndTests
 		Assert.NotEmpty(Battle.Teams.TeamB);
 		Host.Frames(1);
 		Assert.True(Game.Shows("Wave: 2/3"));
+		Battle.RunUntil(() => Battle.Teams.ActiveBoat.tag == "TeamB");
+		Host.Wait(3);
+		Assert.Equal(13.8f + 28.5f, Camera.main.transform.position.x, 3);
 
 		Sink(Battle.Teams.TeamB);
 		Host.Wait(6);

@@ -54,15 +54,13 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void FacebookSignsInThenPostsTheStoryOrTheInvite()
+	public void FacebookSignsInThenSendsTheInviteThatWasAskedFor()
 	{
 		Game.StartAt(3);
 		Game.Tap("", "ButtonInvites");
 		Assert.True(Game.Logged("Facebook: signed in"));
-		Assert.True(Game.Logged("Facebook: would post to feed"));
-		Assert.False(Game.Logged("Facebook: would send app request"));
-		Game.Tap("", "ButtonInvites");
 		Assert.True(Game.Logged("Facebook: would send app request"));
+		Assert.False(Game.Logged("Facebook: would post to feed"));
 	}
 
 	[Fact]

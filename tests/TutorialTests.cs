@@ -96,7 +96,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void ADoneTutorialIsNotShownAgain()
+	public void ADoneTutorialIsNotShownAgainAndLevelTensStillRunsAfterLevelSeven()
 	{
 		Game.StartAt(5);
 		Game.Open(2);
@@ -105,5 +105,19 @@ public class TutorialTests
 		Game.Tap("X", "Back");
 		Game.Open(1);
 		Assert.False(Game.Get<Lobby>().Tutorial);
+
+		Game.Start(new Dictionary<string, int> { { "PlayerLevel", 9 }, { "PlayerTutCompleet", 5 } });
+		Game.Open(7);
+		Game.Tap("X", "Back");
+		Game.Open(10);
+		GUIItem window = Game.Drawn("trans").First();
+		Game.Tap(Host.Drawn.First(b => b.style == "Button" && b.rect.y == window.rect.y));
+		Game.Tap("Start");
+		Host.Wait(8);
+		Assert.Contains(Host.Drawn, i => i.style == "TutorialTextWith" && i.text.StartsWith("Watch out for the towers!"));
+		Host.Tap(500, 300);
+		Host.Frames(2);
+		Assert.Equal(6, Game.Get<Tutorial>().TutCompleet);
+		Assert.True(Game.Get<TouchControl>().canControl);
 	}
 }
