@@ -74,6 +74,7 @@ public class AutoMove : MonoBehaviour
                 }
                 start = pad.GameMaster.GetComponent<Teams>().ActiveBoat.GetComponent<Boat>().StartNumber;
                 MaxMove = pad.GameMaster.GetComponent<Teams>().ActiveBoat.GetComponent<Boat>().MaxMove;
+                Range = pad.GameMaster.GetComponent<Teams>().ActiveBoat.GetComponent<Boat>().RangeAttack;
                 StartCoroutine(DistGrids(false));
                 // A tiny delay, so FindGrid runs after this frame. GridFinder reads the distance
                 // rings built by DistGrids.
@@ -352,7 +353,8 @@ public class AutoMove : MonoBehaviour
         }
         else
         {
-
+            // No tile lies exactly Range steps away, so the boat makes a full MaxMove approach.
+            StartCoroutine(AutoMoveFinder(MaxMove, false, false));
         }
     }
 

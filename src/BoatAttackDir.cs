@@ -135,7 +135,14 @@ public class BoatAttackDir : MonoBehaviour {
         }
         else if (dirangle >= 157.5f && dirangle <= 202.5f)
         {
-            Boat.GetComponent<Boat>().Ship.GetComponent<SpriteRenderer>().sprite = Boat.GetComponent<Boat>().ShipsSprites.GetComponent<ShipsSprites>().ShipSpriteListARight[Boat.GetComponent<Boat>().ShipType];
+            if (Boat.tag == "TeamA")
+            {
+                Boat.GetComponent<Boat>().Ship.GetComponent<SpriteRenderer>().sprite = Boat.GetComponent<Boat>().ShipsSprites.GetComponent<ShipsSprites>().ShipSpriteListARight[Boat.GetComponent<Boat>().ShipType];
+            }
+            else if (Boat.tag == "TeamB")
+            {
+                Boat.GetComponent<Boat>().Ship.GetComponent<SpriteRenderer>().sprite = Boat.GetComponent<Boat>().ShipsSprites.GetComponent<ShipsSprites>().ShipSpriteListBRight[Boat.GetComponent<Boat>().ShipType];
+            }
 
             rotFire = new Vector3(0, 0, 180);
             FirePositionX = -0.1f;
@@ -185,7 +192,14 @@ public class BoatAttackDir : MonoBehaviour {
         }
         else if ((dirangle >= 337.5f && dirangle <= 360f) || (dirangle >= 0f && dirangle <= 22.5f))
         {
-            Boat.GetComponent<Boat>().Ship.GetComponent<SpriteRenderer>().sprite = Boat.GetComponent<Boat>().ShipsSprites.GetComponent<ShipsSprites>().ShipSpriteListARight[Boat.GetComponent<Boat>().ShipType];
+            if (Boat.tag == "TeamA")
+            {
+                Boat.GetComponent<Boat>().Ship.GetComponent<SpriteRenderer>().sprite = Boat.GetComponent<Boat>().ShipsSprites.GetComponent<ShipsSprites>().ShipSpriteListARight[Boat.GetComponent<Boat>().ShipType];
+            }
+            else if (Boat.tag == "TeamB")
+            {
+                Boat.GetComponent<Boat>().Ship.GetComponent<SpriteRenderer>().sprite = Boat.GetComponent<Boat>().ShipsSprites.GetComponent<ShipsSprites>().ShipSpriteListBRight[Boat.GetComponent<Boat>().ShipType];
+            }
 
             rotFire = new Vector3(0, 0, 0);
             FirePositionX = 0.2f;

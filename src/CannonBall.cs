@@ -45,8 +45,9 @@ public class CannonBall : MonoBehaviour {
 			return;
 		}
 
-		// If the target is destroyed in flight, the ball is discarded and deals no damage.
-		if (targetselected == null) {
+		// If the target or the shooter is destroyed in flight, the ball is discarded and deals no
+		// damage.
+		if (targetselected == null || playerShoot == null) {
 			Destroy(this.gameObject);
 			return;
 		}

@@ -219,12 +219,12 @@ public void Reset(){
 			}
 		} else {
 
-			if(curLevel[0].IslandSetting == 0){
+			if(curLevel[0].IslandSetting == 0 || island.Count == 0){
 				island = Ms.IslandSetting.FindAll(delegate(IslandSettingInfo ab) {
 					return ab.Index == 7;
 				});
 			}
-			if(curLevel[0].BonusSetting == 0){
+			if(curLevel[0].BonusSetting == 0 || bonus.Count == 0){
 				bonus = Ms.BonusSetting.FindAll(delegate(BonusSettingInfo ab) {
 					return ab.Index == 7;
 				});

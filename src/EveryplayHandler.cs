@@ -89,11 +89,11 @@ public class EveryplayHandler : MonoBehaviour {
 		Everyplay.FaceCamSetPreviewScaleRetina(true);
 		Everyplay.FaceCamSetPreviewVisible(true);
 		
-		// Subscribed last, after the preview is configured, and not removed in Destroy.
+		// Subscribed last, after the preview is configured.
 		Everyplay.ReadyForRecording += OnReadyForRecording;
 	}
 
-	void Destroy () 
+	void OnDestroy () 
 	{
 		if (uploadStatusLabel != null)
 		{
@@ -105,6 +105,7 @@ public class EveryplayHandler : MonoBehaviour {
 		Everyplay.RecordingStarted -= RecordingStarted;
 		Everyplay.RecordingStopped -= RecordingStopped;
 		Everyplay.FaceCamRecordingPermission -= CheckFaceCamRecordingPermission;
+		Everyplay.ReadyForRecording -= OnReadyForRecording;
 	}
 
 

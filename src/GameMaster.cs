@@ -409,8 +409,11 @@ public class GameMaster : MonoBehaviour
     /// </summary>
     public void SkipLevel()
 	{
-        PlayerPrefs.SetInt(GetComponent<PlayerMaster>().SaveName + "Level", PlayLevel);
-        Level = PlayLevel;
+        if (PlayLevel > Level)
+        {
+            PlayerPrefs.SetInt(GetComponent<PlayerMaster>().SaveName + "Level", PlayLevel);
+            Level = PlayLevel;
+        }
         GetComponent<PlayerMaster>().levelAttempts = 0;
     }
 

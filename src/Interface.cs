@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the battle HUD with IMGUI: all sizes scale from Screen.width in Start, FixedUpdate
+/// Drives the battle HUD with IMGUI: all sizes scale from Screen.width in Start, Update
 /// handles touch, timers, camera moves and Escape, and OnGUI draws whatever matches
 /// GameMaster.levelState. Start caches sizes once, so a later resolution change is not picked up.
 /// </summary>
@@ -270,7 +270,7 @@ public class Interface : MonoBehaviour {
 		MiddleCamMove = true;
 	}
 	
-	void FixedUpdate()
+	void Update()
 	{
 		GameMaster g = GetComponent<GameMaster>();
 		
@@ -318,7 +318,7 @@ public class Interface : MonoBehaviour {
 								
 				// A hold counts as a long press only after 0.25 s without crossing the 15 px move
 				// threshold. done is reset on every call, so while the finger stays still the
-				// raycast and TouchActiveBonus run again each FixedUpdate past 0.25 s.
+				// raycast and TouchActiveBonus run again each Update past 0.25 s.
 				if(!moved && !done && touchDuration >0.25f)
 				{
 					RaycastHit hit;
@@ -1076,7 +1076,7 @@ public class Interface : MonoBehaviour {
 		else if(g.levelState == GameMaster.LevelState.GameDone)
 		{
 			// DeadNumber picks the banner: 0 defeat, 1 victory, 2 passed. It grows with
-			// FactorSlidein, which FixedUpdate sets from FinishedTime.
+			// FactorSlidein, which Update sets from FinishedTime.
 			if(g.DeadNumber ==  0)
 			{
 				GUI.DrawTexture(new Rect(Screen.width/2-TDef_W*FactorSlidein/2,Screen.height/2-TVic_H*FactorSlidein/2,TDef_W*FactorSlidein,TVic_H*FactorSlidein),TextDefeat);
@@ -1249,8 +1249,7 @@ public class Interface : MonoBehaviour {
 			{
 				GUI.DrawTexture(new Rect(Screen.width/2-Button_W*2.1f, Screen.height/2-Button_W*1.3f, Button_W*4.2f,Button_W*2.6f ),TwitterWindow);
 				
-				// The tweet text always says level 10, whatever the level played.
-				GUI.Label(new Rect(Screen.width/2-Button_W*1.9f, Screen.height/2-Button_W*0.65f, Button_W*3.8f,Button_W*2 ),"Scored " + Score+ " points at level 10 #NavalBattle",Ttext);
+				GUI.Label(new Rect(Screen.width/2-Button_W*1.9f, Screen.height/2-Button_W*0.65f, Button_W*3.8f,Button_W*2 ),"Scored " + Score+ " points at level " + GetComponent<GameMaster>().PlayLevel + " #NavalBattle",Ttext);
 				
 				if(GUI.Button(new Rect(Screen.width/2-Button_W*0.7f, Screen.height/2 + Button_W*0.65f, Button_W*1.2f,Button_W*0.4f ),"Tweet",Tposttweet)){
 				}

@@ -140,7 +140,7 @@ public class Loadgame : MonoBehaviour {
 		int types = 1;
 		foreach (ShipInfo ship in master.GetComponent<Items>().ShipList) types = Mathf.Max(types, ship.ShipType + 1);
 		ShipsSprites shipsSprites = sprites.GetComponent<ShipsSprites>();
-		foreach (List<Sprite> list in new List<Sprite>[] { shipsSprites.ShipSpriteListA, shipsSprites.ShipSpriteListARight, shipsSprites.ShipSpriteListATop, shipsSprites.ShipSpriteListABottom, shipsSprites.ShipSpriteListB, shipsSprites.ShipSpriteListBTop, shipsSprites.ShipSpriteListBBottom }) {
+		foreach (List<Sprite> list in new List<Sprite>[] { shipsSprites.ShipSpriteListA, shipsSprites.ShipSpriteListARight, shipsSprites.ShipSpriteListATop, shipsSprites.ShipSpriteListABottom, shipsSprites.ShipSpriteListB, shipsSprites.ShipSpriteListBRight, shipsSprites.ShipSpriteListBTop, shipsSprites.ShipSpriteListBBottom }) {
 			for (int i = 0; i < types; i++) {
 				list.Add(new Sprite { name = "Ship" + i });
 			}

@@ -293,7 +293,7 @@ using System.Collections.Generic;
 									GetComponent<GameMaster>().PlayLevel = gridindex;
 									GetComponent<GameMaster>().SetupPlayLevel();
 								}
-							}else if (gameMaster.Level < gridindex - 1){
+							}else{
 								GUI.Button(new Rect(Lobby_L + a * (Button_W + Button_B) - ScrollLevels  + Screen.width,  Lobby_T + Button_W +b * (Button_W+Button_B + Button_B) ,LobbyButton_W , LobbyButton_H), "" + gridindex , LobbyButtonLocked);
 							}
 						}
@@ -322,7 +322,7 @@ using System.Collections.Generic;
 									GetComponent<GameMaster>().PlayLevel = gridindex;
 									GetComponent<GameMaster>().SetupPlayLevel();
 								}
-							}else if (gameMaster.Level < gridindex - 1){
+							}else{
 								GUI.Button(new Rect(Lobby_L + a * (Button_W + Button_B) - ScrollLevels + Screen.width  * 2 ,  Lobby_T + Button_W +b * (Button_W+Button_B + Button_B) ,LobbyButton_W , LobbyButton_H), "" + gridindex , LobbyButtonLocked);
 							}
 						}
@@ -895,9 +895,9 @@ using System.Collections.Generic;
 								if(BGItem.Contains(Input.GetTouch(0).position)){
 									Items items = GetComponent<Items>();
 									ShipInfo = true;
-									// Step 21 opens the info for the third ship and ends the
-									// tutorial, so ShipList needs at least three entries.
-									ShipIndexInfo =items.ShipList[2].Index;
+									// Step 21 opens the info for the second ship, whose button
+									// it highlights, and ends the tutorial.
+									ShipIndexInfo =items.ShipList[1].Index;
 									tutorial.TutAction += 1;
 									Tutorial = false;
 								}
@@ -976,7 +976,7 @@ using System.Collections.Generic;
 				 		Debug.Log("2");
 
 						
-				 	}else if(curLevelbox > 0 && curLevelbox < 2){
+				 	}else if(curLevelbox > 0 && curLevelbox < 2 && ScrollLevels > Screen.width*curLevelbox){
 				 		curLevelbox++;
 				 		LevelsChange = true;
 				 		Debug.Log("4");

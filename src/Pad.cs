@@ -135,12 +135,13 @@ public class Pad : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The check on endGrid's canMove only logs; the move goes ahead anyway.
+	/// A destination whose canMove is already set is taken, so the move is refused.
 	/// </summary>
 	public void MakePad(){
 		Debug.Log("Make pad");
 		if(GetComponent<CreateMap>().GridList[endGrid].GetComponent<GridItem>().canMove){
 			Debug.Log("unavaible pad");
+			return;
 		}
 		// canMove guards against a second move in the same turn until NextShip clears it.
 		if(!canMove){

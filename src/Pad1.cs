@@ -87,8 +87,8 @@ public class Pad1 : MonoBehaviour {
 	{
 		isfound=false;
 
-		// Only the first four ring lists are checked, so a tile is accepted only if it is in
-		// ListDistOne through ListDistFour. ListDistFive through ListDistTen are never consulted
+		// Only the first five ring lists are checked, so a tile is accepted only if it is in
+		// ListDistOne through ListDistFive. ListDistSix through ListDistTen are never consulted
 		// here.
 		for (int i = 0; i < ListDistOne.Count; i++) {
 			if(sp==ListDistOne[i].GetComponent<GridItem>().GridNummer){
@@ -107,6 +107,11 @@ public class Pad1 : MonoBehaviour {
 		}
 		for (int i = 0; i < ListDistFour.Count; i++) {
 			if(sp==ListDistFour[i].GetComponent<GridItem>().GridNummer){
+				isfound=true;
+			}
+		}
+		for (int i = 0; i < ListDistFive.Count; i++) {
+			if(sp==ListDistFive[i].GetComponent<GridItem>().GridNummer){
 				isfound=true;
 			}
 		}
@@ -194,15 +199,17 @@ public class Pad1 : MonoBehaviour {
 				cr.GridList[i].GetComponent<GridItem>().Clear();
 			}
 		}
-		// Only the four ring lists are emptied here. Reset is the method that clears all ten.
+		// Only the five ring lists are emptied here. Reset is the method that clears all ten.
 		ListDistOne.Clear();
 		ListDistTwo.Clear();
 		ListDistTree.Clear();
 		ListDistFour.Clear();
+		ListDistFive.Clear();
 	}
 
 	void DistOne(){
 		dist++;
+		DistTwo();
 	}
 	
 	void DistTwo(){
@@ -362,6 +369,11 @@ public class Pad1 : MonoBehaviour {
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
 						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTwo[i].GetComponent<GridItem>().Up){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistTree.Count; v++) {
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTwo[i].GetComponent<GridItem>().Up){
 							f=true;
 						}
 					}
@@ -539,6 +551,11 @@ public class Pad1 : MonoBehaviour {
 							f=true;
 						}
 					}
+					for (int v = 0; v < ListDistFour.Count; v++) {
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Up){
+							f=true;
+						}
+					}
 				if(!f){
 					int t = ListDistTree[i].GetComponent<GridItem>().Up;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
@@ -712,188 +729,220 @@ public class Pad1 : MonoBehaviour {
 		
 		dist++;
 
-		// This pass also expands from ListDistTree and appends into ListDistFour, so its results
-		// end up in the same list as ring four, and SearchPad accepts them.
-		for (int i = 0; i < ListDistTree.Count; i++) {
+		// Ring five is grown from ListDistFour and checked against the lists before it and itself.
+		for (int i = 0; i < ListDistFour.Count; i++) {
 			// UP
-			if(ListDistTree[i].GetComponent<GridItem>().Up!=0){
-				// The up direction here checks only the first three lists, so a tile already added
-				// to ListDistFour can be added again from this direction.
+			if(ListDistFour[i].GetComponent<GridItem>().Up!=0){
 				bool f=false;
 				for (int v = 0; v < ListDistOne.Count; v++) {
-					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Up){
+					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Up){
 							f=true;
 						}
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
-						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Up){
+						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Up){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistTree.Count; v++) {
-						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Up){
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Up){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFour.Count; v++) {
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Up){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFive.Count; v++) {
+						if(ListDistFive[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Up){
 							f=true;
 						}
 					}
 				if(!f){
-					int t = ListDistTree[i].GetComponent<GridItem>().Up;
+					int t = ListDistFour[i].GetComponent<GridItem>().Up;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
-						ListDistFour.Add(cr.GridList[t]);
+						ListDistFive.Add(cr.GridList[t]);
 						cr.GridList[t].GetComponent<GridItem>().Distance();
 					}
 				}
 			}
 			// LEFT UP
-			if(ListDistTree[i].GetComponent<GridItem>().LeftUp!=0){
+			if(ListDistFour[i].GetComponent<GridItem>().LeftUp!=0){
 				bool f=false;
 				for (int v = 0; v < ListDistOne.Count; v++) {
-					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftUp){
+					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftUp){
 							f=true;
 						}
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
-						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftUp){
+						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftUp){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistTree.Count; v++) {
-						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftUp){
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftUp){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistFour.Count; v++) {
-						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftUp){
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftUp){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFive.Count; v++) {
+						if(ListDistFive[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftUp){
 							f=true;
 						}
 					}
 				if(!f){
-					int t = ListDistTree[i].GetComponent<GridItem>().LeftUp;
+					int t = ListDistFour[i].GetComponent<GridItem>().LeftUp;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
-						ListDistFour.Add(cr.GridList[t]);
+						ListDistFive.Add(cr.GridList[t]);
 						cr.GridList[t].GetComponent<GridItem>().Distance();
 					}
 				}
 			}
 			// LEFT DOWN
-			if(ListDistTree[i].GetComponent<GridItem>().LeftDown!=0){
+			if(ListDistFour[i].GetComponent<GridItem>().LeftDown!=0){
 				bool f=false;
 				for (int v = 0; v < ListDistOne.Count; v++) {
-					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftDown){
+					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftDown){
 							f=true;
 						}
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
-						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftDown){
+						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftDown){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistTree.Count; v++) {
-						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftDown){
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftDown){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistFour.Count; v++) {
-						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().LeftDown){
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftDown){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFive.Count; v++) {
+						if(ListDistFive[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().LeftDown){
 							f=true;
 						}
 					}
 				if(!f){
-					int t = ListDistTree[i].GetComponent<GridItem>().LeftDown;
+					int t = ListDistFour[i].GetComponent<GridItem>().LeftDown;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
-						ListDistFour.Add(cr.GridList[t]);
+						ListDistFive.Add(cr.GridList[t]);
 						cr.GridList[t].GetComponent<GridItem>().Distance();
 					}
 				}
 			}
 			// DOWN
-			if(ListDistTree[i].GetComponent<GridItem>().Down!=0){
+			if(ListDistFour[i].GetComponent<GridItem>().Down!=0){
 				bool f=false;
 				for (int v = 0; v < ListDistOne.Count; v++) {
-					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Down){
+					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Down){
 							f=true;
 						}
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
-						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Down){
+						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Down){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistTree.Count; v++) {
-						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Down){
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Down){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistFour.Count; v++) {
-						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().Down){
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Down){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFive.Count; v++) {
+						if(ListDistFive[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().Down){
 							f=true;
 						}
 					}
 				if(!f){
-					int t = ListDistTree[i].GetComponent<GridItem>().Down;
+					int t = ListDistFour[i].GetComponent<GridItem>().Down;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove  || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
-						ListDistFour.Add(cr.GridList[t]);
+						ListDistFive.Add(cr.GridList[t]);
 						cr.GridList[t].GetComponent<GridItem>().Distance();
 					}
 				}
 			}
 			// RIGHT DOWN
-			if(ListDistTree[i].GetComponent<GridItem>().RightDown!=0){
+			if(ListDistFour[i].GetComponent<GridItem>().RightDown!=0){
 				bool f=false;
 				for (int v = 0; v < ListDistOne.Count; v++) {
-					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightDown){
+					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightDown){
 							f=true;
 						}
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
-						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightDown){
+						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightDown){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistTree.Count; v++) {
-						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightDown){
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightDown){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistFour.Count; v++) {
-						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightDown){
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightDown){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFive.Count; v++) {
+						if(ListDistFive[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightDown){
 							f=true;
 						}
 					}
 				if(!f){
-					int t = ListDistTree[i].GetComponent<GridItem>().RightDown;
+					int t = ListDistFour[i].GetComponent<GridItem>().RightDown;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove  || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
-						ListDistFour.Add(cr.GridList[t]);
+						ListDistFive.Add(cr.GridList[t]);
 						cr.GridList[t].GetComponent<GridItem>().Distance();	
 					}
 				}
 			}
 			// RIGHT UP
-			if(ListDistTree[i].GetComponent<GridItem>().RightUp!=0){
+			if(ListDistFour[i].GetComponent<GridItem>().RightUp!=0){
 				bool f=false;
 				for (int v = 0; v < ListDistOne.Count; v++) {
-					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightUp){
+					if(ListDistOne[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightUp){
 							f=true;
 						}
 					}	
 					for (int v = 0; v < ListDistTwo.Count; v++) {
-						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightUp){
+						if(ListDistTwo[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightUp){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistTree.Count; v++) {
-						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightUp){
+						if(ListDistTree[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightUp){
 							f=true;
 						}
 					}
 					for (int v = 0; v < ListDistFour.Count; v++) {
-						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistTree[i].GetComponent<GridItem>().RightUp){
+						if(ListDistFour[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightUp){
+							f=true;
+						}
+					}
+					for (int v = 0; v < ListDistFive.Count; v++) {
+						if(ListDistFive[v].GetComponent<GridItem>().GridNummer==ListDistFour[i].GetComponent<GridItem>().RightUp){
 							f=true;
 						}
 					}
 				if(!f){
-					int t = ListDistTree[i].GetComponent<GridItem>().RightUp;
+					int t = ListDistFour[i].GetComponent<GridItem>().RightUp;
 					if(!cr.GridList[t].GetComponent<GridItem>().canMove  || cr.GridList[t].GetComponent<GridItem>().BoatOnGrid!=null){
-						ListDistFour.Add(cr.GridList[t]);
+						ListDistFive.Add(cr.GridList[t]);
 						cr.GridList[t].GetComponent<GridItem>().Distance();	
 					}
 				}

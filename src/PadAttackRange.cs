@@ -57,6 +57,8 @@ public class PadAttackRange : MonoBehaviour {
 	
 	//Erstelle range für Path
 	public void CreateAttackRange(int grid, bool look, bool pad){
+		// A build still running from an earlier request stops, so two never fill the same rings.
+		StopAllCoroutines();
 		//Reset
 		for(int i = 0; i < ListAttack.Count; i++){
 			for(int u = 0; u < ListAttack[i].Distance.Count; u++)
@@ -176,9 +178,10 @@ public class PadAttackRange : MonoBehaviour {
 		
 	}
 	public IEnumerator DistRange(bool look, bool pad, bool inrange){
-		// The range is read again without a null check. If no boat is active when the coroutine
-		// starts, this throws, even though CreateAttackRange checks for null.
-		maxRange = 	GameMaster.GetComponent<Teams>().ActiveBoat.GetComponent<Boat>().RangeAttack;	
+		// The range is read again when a boat is active; with none, the last range is kept.
+		if(GameMaster.GetComponent<Teams>().ActiveBoat != null){
+			maxRange = 	GameMaster.GetComponent<Teams>().ActiveBoat.GetComponent<Boat>().RangeAttack;	
+		}
 		
 		dist ++;
 			// A neighbour index of 0 means there is no neighbour in that direction, so cell 0 of

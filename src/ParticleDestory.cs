@@ -34,8 +34,13 @@ public class ParticleDestory : MonoBehaviour {
 			
 			//Wenn die Timer gesetzte sekunden überschreitet, fängt es an zu stoppen
 			if(TimerDestroy < Timer){
+				// A particle system without a legacy emitter is stopped instead.
 				ParticleEmitter _particle = GetComponent<ParticleEmitter>();
-				_particle.emit = false;
+				if(_particle != null){
+					_particle.emit = false;
+				}else{
+					GetComponent<ParticleSystem>().Stop();
+				}
 			}
 			
 			
@@ -54,8 +59,13 @@ public class ParticleDestory : MonoBehaviour {
 			
 			//Wenn die Timer gesetzte sekunden überschreitet, fängt es an zu stoppen
 			if(TimerDestroy < Timer){
+				// A particle system without a legacy emitter is stopped instead.
 				ParticleEmitter _particle = GetComponent<ParticleEmitter>();
-				_particle.emit = false;
+				if(_particle != null){
+					_particle.emit = false;
+				}else{
+					GetComponent<ParticleSystem>().Stop();
+				}
 			}
 			
 			//Wenn er soweit gestoppt hat das die Timer abläuft, bzw. 0 ist wird die Timer resetet und der Particle Object zerstört

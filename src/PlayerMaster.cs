@@ -159,8 +159,10 @@ public class PlayerMaster : MonoBehaviour {
 		int t = game.PlayLevel -1;
 		if(ScoresList[t].Score < 10){
 			ScoresList[t].Score = 10;
-			PlayerPrefs.SetInt(SaveName+"Level",game.PlayLevel);
-			game.Level = game.PlayLevel;
+			if(game.PlayLevel > game.Level){
+				PlayerPrefs.SetInt(SaveName+"Level",game.PlayLevel);
+				game.Level = game.PlayLevel;
+			}
 			string pt = SaveName+"Level"+game.PlayLevel;
 			PlayerPrefs.SetInt(pt,10);
 		}

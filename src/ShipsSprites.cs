@@ -11,6 +11,7 @@ public class ShipsSprites : MonoBehaviour {
 	public List<Sprite> ShipSpriteListABottom = new List<Sprite>();
 
 	public List<Sprite> ShipSpriteListB = new List<Sprite>();
+	public List<Sprite> ShipSpriteListBRight = new List<Sprite>();
 	public List<Sprite> ShipSpriteListBTop = new List<Sprite>();
 	public List<Sprite> ShipSpriteListBBottom = new List<Sprite>();
 

@@ -171,32 +171,38 @@ public class Teams : MonoBehaviour {
 		for(int i = 0; i < TeamA.Count; i++){
 			if(TeamA[i] == null){
 				TeamA.RemoveAt(i);
+				i--;
 			}	
 		}
 		for(int i = 0; i < TeamB.Count; i++){
 			if(TeamB[i] == null){
 				TeamB.RemoveAt(i);
+				i--;
 			}	
 		}
 		for(int i = 0; i < TowerTeamA.Count; i++){
 			if(TowerTeamA[i] == null){
 				TowerTeamA.RemoveAt(i);
+				i--;
 			}	
 		}
 		for(int i = 0; i < TowerTeamB.Count; i++){
 			if(TowerTeamB[i] == null){
 				TowerTeamB.RemoveAt(i);
+				i--;
 			}	
 		}
 		
 		for(int i = 0; i < AllList.Count; i++){
 			if(AllList[i] == null){
 				AllList.RemoveAt(i);
+				i--;
 			}	
 		}
 		for(int i = 0; i < ActiveList.Count; i++){
 			if(ActiveList[i] == null){
 				ActiveList.RemoveAt(i);
+				i--;
 			}	
 		}
 		

@@ -20,7 +20,7 @@ public class TouchControl : MonoBehaviour
 		private RaycastHit hit;
 		Vector2 startPosition; 
 		
-	void FixedUpdate(){
+	void Update(){
 	// Touch input is ignored outside normal play and while the interface is running a camera move.
 	if(!(GetComponent<GameMaster>().levelState == GameMaster.LevelState.LevelPlaying) || GetComponent<Interface>().MiddleCamMove || GetComponent<Interface>().StartCamMove){return;}
 	if(canControl){	

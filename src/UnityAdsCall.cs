@@ -63,7 +63,8 @@ public class UnityAdsCall : MonoBehaviour
 		// After more than four ad-free checks an ad is forced regardless of AddsOff or AdRemove.
 		if(CountLastAd > 4)
 		{
-			// The game is frozen while the ad loads; AdClosed does not restore timeScale.
+			// The game is frozen while the ad loads, so ShowAd waits for it in real time; AdClosed
+			// does not restore timeScale.
 			Time.timeScale = 0;
 			CountLastAd =0;
 			NoThreeInRow ++;
@@ -114,33 +115,38 @@ public class UnityAdsCall : MonoBehaviour
 	{
 		string zoneName = string.IsNullOrEmpty(zoneID) ? "the default ad placement zone" : zoneID;
 		
-		_startTime = Time.timeSinceLevelLoad;
+		_startTime = Time.realtimeSinceStartup;
 		while(!UnityAdsHelper.isInitialized)
 		{
-			if(Time.timeSinceLevelLoad - _startTime > timeout)
+			if(Time.realtimeSinceStartup - _startTime > timeout)
 			{
+				Time.timeScale = 1;
 				AdClosed();
 				Debug.LogWarning("Unity Ads failed to initialize in a timely manner. Ad will not be shown on load.");
 				yield break;
 			}
 			
-			yield return new WaitForSeconds(_yieldTime);
+			yield return new WaitForSecondsRealtime(_yieldTime);
 		}
 		
 		Debug.Log("Unity Ads has finished initializing. Waiting for ads to be ready...");
 		
-		_startTime = Time.timeSinceLevelLoad;
+		_startTime = Time.realtimeSinceStartup;
 		while(!UnityAdsHelper.isReady(zoneID))
 		{
-			// On the ready timeout AdClosed is not called, so the level waits on the other paths
-			// to move on.
-			if(Time.timeSinceLevelLoad - _startTime > timeout)
+			// On the ready timeout a level start is resumed and loads without the ad.
+			if(Time.realtimeSinceStartup - _startTime > timeout)
 			{
 				Debug.LogWarning(string.Format("The process of showing ads on load for {0} has timed out. Ad was not shown.", zoneName));
+				if(startlevel)
+				{
+					Time.timeScale = 1;
+					AdClosed();
+				}
 				yield break;
 			}
 			
-			yield return new WaitForSeconds(_yieldTime);
+			yield return new WaitForSecondsRealtime(_yieldTime);
 		}
 		
 		Debug.Log(string.Format("Ads for {0} are available and ready. Showing ad now...", zoneName));

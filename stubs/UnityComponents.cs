@@ -165,6 +165,7 @@ namespace UnityEngine
 	{
 		public bool isPlaying;
 		public void Play(bool withChildren) { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public class ParticleEmitter : Component

@@ -134,6 +134,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal double resumeAt;
+		internal double resumeAtRealtime;
 		internal bool done;
 	}
 
@@ -141,6 +142,12 @@ namespace UnityEngine
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public class WaitForSecondsRealtime
+	{
+		internal float seconds;
+		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -154,6 +161,12 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in Engine.coroutines)
 				if (c.routine == routine) c.done = true;
+		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in Engine.coroutines)
+				if (c.owner == this) c.done = true;
 		}
 
 		public static void print(object message) { Debug.Log(message); }
@@ -302,6 +315,7 @@ namespace UnityEngine
 			}
 			c.resumeAt = Time.time;
 			if (c.routine.Current is WaitForSeconds wait) c.resumeAt = Time.timeAsDouble + wait.seconds;
+			c.resumeAtRealtime = c.routine.Current is WaitForSecondsRealtime real ? Time.realtime + real.seconds : 0;
 		}
 
 		static bool Live(Behaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
@@ -342,7 +356,7 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.ToList())
 			{
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) c.done = true;
-				if (!c.done && Time.timeAsDouble >= c.resumeAt - 1e-9) Step(c);
+				if (!c.done && Time.timeAsDouble >= c.resumeAt - 1e-9 && Time.realtime >= c.resumeAtRealtime - 1e-9) Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);
 			GUI.BeginFrame();

@@ -19,7 +19,10 @@ namespace UnityEngine
 		public static float deltaTime { get { return frame * timeScale; } }
 		public static float time { get { return (float)timeAsDouble; } }
 		public static float timeSinceLevelLoad { get { return (float)(timeAsDouble - levelLoadTime); } }
-		internal static void Advance() { timeAsDouble += deltaTime; }
+		// Real time runs on whatever timeScale is.
+		internal static double realtime;
+		public static float realtimeSinceStartup { get { return (float)realtime; } }
+		internal static void Advance() { timeAsDouble += deltaTime; realtime += frame; }
 	}
 
 	public static class Application

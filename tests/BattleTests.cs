@@ -72,7 +72,13 @@ public class BattleTests
 		Battle.TapTile(target.StartNumber);
 		Host.Wait(0.5f);
 		Assert.True(Game.Logged("In Attack Range"));
-		Host.Wait(3);
+		// The enemy fires back to its left with its own team's sprite.
+		ShipsSprites sprites = GameObject.FindWithTag("ShipsSprites").GetComponent<ShipsSprites>();
+		List<Sprite> shown = new List<Sprite>();
+		for (int i = 0; i < 150; i++, Host.Frame())
+			if (target) shown.Add(target.Ship.GetComponent<SpriteRenderer>().sprite);
+		Assert.Contains(sprites.ShipSpriteListBRight[target.ShipType], shown);
+		Assert.DoesNotContain(sprites.ShipSpriteListARight[target.ShipType], shown);
 		float defence = target.Defence + (Battle.Tile(target.StartNumber).gridState == GridItem.GridState.Wave ? target.WaveBonus : Battle.Tile(target.StartNumber).gridState == GridItem.GridState.Wirl ? target.WhirleBonus : 0);
 		int damage = attacker.Damage;
 		Assert.Equal(before - (int)(damage * (damage * 2f / (damage * 2f + defence))), target.curHealth);

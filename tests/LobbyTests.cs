@@ -28,6 +28,9 @@ public class LobbyTests
 		Host.Wait(2);
 		Assert.True(Game.Shows("11", "LobbyButtonLocked"));
 		Assert.False(Game.Shows("1", "LobbyButtonCompleet"));
+		Host.Drag(300, 300, 500, 300);
+		Host.Wait(2);
+		Assert.True(Game.Shows("11", "LobbyButtonLocked"));
 		Host.Drag(800, 300, 300, 300);
 		Host.Wait(2);
 		Assert.True(Game.Shows("21", "LobbyButtonLocked"));

@@ -65,7 +65,7 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void LevelThreesTutorialOpensTheThirdShipsInfoThenAsksForAPinchAndADrag()
+	public void LevelThreesTutorialOpensTheSecondShipsInfoThenAsksForAPinchAndADrag()
 	{
 		Game.Start(new Dictionary<string, int> { { "PlayerLevel", 2 }, { "PlayerTutCompleet", 2 } });
 		Game.Open(3);
@@ -80,7 +80,7 @@ public class TutorialTests
 		Host.Frames(2);
 		Assert.Equal(22, tut.TutAction);
 		Host.Frames(1);
-		Assert.Contains(Host.Drawn, i => i.text == Game.Get<Items>().ShipList[2].Name);
+		Assert.Contains(Host.Drawn, i => i.text == Game.Get<Items>().ShipList[1].Name);
 		Host.Wait(1);
 		Host.Tap(10, 10);
 		GUIItem picker = Host.Drawn.First(b => b.style == "Button" && b.rect.y == window.rect.y);
