@@ -35,6 +35,9 @@ public class BattleTests
 		Battle.TapTile(far);
 		Host.Wait(1);
 		Assert.Equal(5, ship.StartNumber);
+		// A taken tile, here the ship's own, is refused even when the search lists it.
+		Game.Get<GameMaster>().Creator.GetComponent<Pad>().SearchPad(5);
+		Assert.True(Battle.Tile(5).canMove);
 		int near = Enumerable.Range(1, 150).Last(n => Battle.Tile(n).Active && Battle.Tile(n).BoatOnGrid == null);
 		Battle.TapTile(near);
 		Host.Wait(3);
