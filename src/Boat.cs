@@ -86,7 +86,7 @@ public class Boat : MonoBehaviour {
     }
 
     /// <summary>
-    /// Start is also called again from PrepareNetWave, so it must stay safe to rerun. It re-finds
+    /// Start is also called again from PrepareNextWave, so it must stay safe to rerun. It re-finds
     /// the scene objects, re-picks the team sprite and re-registers this boat on its StartNumber
     /// cell.
     /// </summary>
@@ -119,7 +119,7 @@ public class Boat : MonoBehaviour {
     /// Only ID 0 sets ActiveBoatWave. Once that boat reaches its start cell, GameMaster is asked
     /// for the next wave boat, so exactly one boat per wave should pass 0.
     /// </summary>
-    public void PrepareNetWave(int ID)
+    public void PrepareNextWave(int ID)
     {
             GoToPos = Creator.GetComponent<CreateMap>().GridList[StartNumber].transform.position;
             MoveToStart = true;

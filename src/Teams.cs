@@ -141,7 +141,7 @@ public class Teams : MonoBehaviour {
 					TeamA[i].GetComponent<Boat>().StartNumber = 2 + extraNumber;
 				}
 				extraNumber++;
-				TeamA[i].GetComponent<Boat>().PrepareNetWave(i);
+				TeamA[i].GetComponent<Boat>().PrepareNextWave(i);
 			}	
 		}
 		ActiveBoat = null;
