@@ -227,7 +227,7 @@ public class GameMaster : MonoBehaviour
 		LevelStatsInfo script = GetComponent<LevelStatsInfo>();
         //Get LevelInfo
 
-		List<LevelInfo> Level = script.LevelList.FindAll(delegate(LevelInfo ab) {
+		List<LevelInfo> curLevel = script.LevelList.FindAll(delegate(LevelInfo ab) {
 			return ab.Index == PlayLevel;
 				});
 		
@@ -237,32 +237,32 @@ public class GameMaster : MonoBehaviour
 		
         // Check MultipleWaves
 
-        if (Level[0].MultipleWaves == true)
+        if (curLevel[0].MultipleWaves == true)
 		{
-			for (int i = 0; i < Level[0].WaveList[curwave].AIList.Count; i++)
+			for (int i = 0; i < curLevel[0].WaveList[curwave].AIList.Count; i++)
 			{
 				// ShipType 0 marks an unused AI slot, so it is skipped; curNumber counts only real
 				// ships.
-				if (Level[0].WaveList[curwave].AIList[i].ShipType > 0)
+				if (curLevel[0].WaveList[curwave].AIList[i].ShipType > 0)
 				{
 					script.EnemyFleetList.Add(new EnemyFleetInfo());
-					script.EnemyFleetList[curNumber].ShipType = Level[0].WaveList[curwave].AIList[i].ShipType;
+					script.EnemyFleetList[curNumber].ShipType = curLevel[0].WaveList[curwave].AIList[i].ShipType;
 					curNumber = curNumber + 1;
 				}
 			}
             GetComponent<Lobby>().multiwave = true;
             GetComponent<Lobby>().curwave = curwave + 1;
-            GetComponent<Lobby>().maxwave = Level[0].WaveList.Count;
+            GetComponent<Lobby>().maxwave = curLevel[0].WaveList.Count;
 		}
 
 		else
 		{
-			for (int i = 0; i < Level[0].AIList.Count; i++)
+			for (int i = 0; i < curLevel[0].AIList.Count; i++)
 			{
-				if (Level[0].AIList[i].ShipType > 0)
+				if (curLevel[0].AIList[i].ShipType > 0)
 				{
 					script.EnemyFleetList.Add(new EnemyFleetInfo());
-					script.EnemyFleetList[curNumber].ShipType = Level[0].AIList[i].ShipType;
+					script.EnemyFleetList[curNumber].ShipType = curLevel[0].AIList[i].ShipType;
 					curNumber = curNumber + 1;
 				}
 			}
@@ -477,12 +477,12 @@ public class GameMaster : MonoBehaviour
         LevelStatsInfo script = GetComponent<LevelStatsInfo>();
 
         //Get LevelInfo
-        List<LevelInfo> Level = script.LevelList.FindAll(delegate (LevelInfo ab) {
+        List<LevelInfo> curLevel = script.LevelList.FindAll(delegate (LevelInfo ab) {
             return ab.Index == PlayLevel;
         });
         
         //Is next wave available?
-        if (Level[0].WaveList.Count > GetComponent<GameLevel>().nextWave)
+        if (curLevel[0].WaveList.Count > GetComponent<GameLevel>().nextWave)
         {
             levelState = LevelState.NextWave;
 
