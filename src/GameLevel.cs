@@ -119,7 +119,6 @@ public class GameLevel : MonoBehaviour {
 					}
 				}
 				countboats = 0;
-				countboats = 0;
 				// Single-wave levels place their whole enemy fleet and towers here. Wave levels
 				// spawn through MultipleWave instead.
 				if(curLevel.Count > 0 && !curLevel[0].MultipleWaves)

@@ -277,12 +277,11 @@ public class Interface : MonoBehaviour {
 		//score slide animation
 		if(g.levelState == GameMaster.LevelState.GameDone)
 		{
-			float f=1;
 			if(g.FinishedTime <= 1)
 			{
 				
 				if(FactorSlidein<1)
-				FactorSlidein = (f-g.FinishedTime) *3;
+				FactorSlidein = (1-g.FinishedTime) *3;
 			}
 		}
 		

@@ -209,8 +209,7 @@ public class Loadgame : MonoBehaviour {
 	}
 
 	Transform Effect (string name) {
-		GameObject go = Make(name, templates.transform, typeof(SpriteRenderer), typeof(ParticleDestory), typeof(ParticleSystem), typeof(ParticleEmitter), typeof(AudioSource));
-		return go.transform;
+		return Make(name, templates.transform, typeof(SpriteRenderer), typeof(ParticleDestory), typeof(ParticleSystem), typeof(ParticleEmitter), typeof(AudioSource)).transform;
 	}
 
 	static void Fill (string file, object target) {

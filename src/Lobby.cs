@@ -852,7 +852,7 @@ using System.Collections.Generic;
 							startPosition = Input.GetTouch(0).position;
 							// hasMoved is set to true while a tutorial touch is down, which blocks
 							// the IMGUI buttons so only the tap checks below can act.
-							GetComponent<Lobby>().hasMoved = true;
+							hasMoved = true;
 							tutorial.HasMoved = false;
 						}else if(Input.GetTouch(0).phase == TouchPhase.Ended){
 							if(tutorial.HasMoved){
@@ -1010,7 +1010,7 @@ using System.Collections.Generic;
 						float stopTime = Time.time - startTime;
 						float effectiveSpeed = distanceFromStartToEnd/stopTime;
 
-						Vector2 dif = new Vector2(startPosition.x,startPosition.y) - new Vector2(currentPosition.x,currentPosition.y);
+						Vector2 dif = startPosition - currentPosition;
 						// A swipe needs more than 100 px at over 1000 px per second. Swiping left
 						// moves to the next page and swiping right to the previous one, across
 						// pages 0 to 2.

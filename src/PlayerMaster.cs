@@ -41,9 +41,9 @@ public class PlayerMaster : MonoBehaviour {
 	/// is still cleared.
 	/// </summary>
 	public void StartUp(){
-		GameMaster game = GetComponent<GameMaster>() as GameMaster;
-		LevelStatsInfo stat = GetComponent<LevelStatsInfo>()  as LevelStatsInfo;
-		Items shipInv = GetComponent<Items>()  as Items;
+		GameMaster game = GetComponent<GameMaster>();
+		LevelStatsInfo stat = GetComponent<LevelStatsInfo>();
+		Items shipInv = GetComponent<Items>();
 
 		List<LevelInfo> StatsList = stat.LevelList.FindAll( delegate(LevelInfo ab) {return ab.Index == game.PlayLevel;} );
 
@@ -72,8 +72,8 @@ public class PlayerMaster : MonoBehaviour {
 	/// </summary>
 	public void Attempts(){
 
-		GameMaster game = GetComponent<GameMaster>()  as GameMaster;
-		LevelStatsInfo stat = GetComponent<LevelStatsInfo>()  as LevelStatsInfo;
+		GameMaster game = GetComponent<GameMaster>();
+		LevelStatsInfo stat = GetComponent<LevelStatsInfo>();
 
 		List<LevelInfo> StatsList = stat.LevelList.FindAll( delegate(LevelInfo ab) {return ab.Index == game.PlayLevel;} );
 		List<SlotsInfo> SlotInfo = SlotsList.FindAll( delegate(SlotsInfo ab) {return ab.Open && ab.ShipType > 0;} );
@@ -92,11 +92,11 @@ public class PlayerMaster : MonoBehaviour {
 	/// </summary>
 	public void Score(){
 
-		GameMaster game = GetComponent<GameMaster>()  as GameMaster;
-		Teams teams = GetComponent<Teams>()   as Teams;
-		LevelStatsInfo stat = GetComponent<LevelStatsInfo>()  as LevelStatsInfo;
-		Interface canvas = GetComponent<Interface>()   as Interface;
-		GameLevel level = GetComponent<GameLevel>()   as GameLevel;
+		GameMaster game = GetComponent<GameMaster>();
+		Teams teams = GetComponent<Teams>();
+		LevelStatsInfo stat = GetComponent<LevelStatsInfo>();
+		Interface canvas = GetComponent<Interface>();
+		GameLevel level = GetComponent<GameLevel>();
 
 		List<LevelInfo> StatsList = stat.LevelList.FindAll( delegate(LevelInfo ab) {return ab.Index == GetComponent<GameMaster>().PlayLevel;} );
 
@@ -181,9 +181,9 @@ public class PlayerMaster : MonoBehaviour {
 	public void ArchiefGameFinished(){
 
 		GameMaster game = GetComponent<GameMaster>();
-		Teams teams = GetComponent<Teams>()  as Teams;
-		LevelStatsInfo stat = GetComponent<LevelStatsInfo>()  as LevelStatsInfo;
-		Interface canvas = GetComponent<Interface>()   as Interface;
+		Teams teams = GetComponent<Teams>();
+		LevelStatsInfo stat = GetComponent<LevelStatsInfo>();
+		Interface canvas = GetComponent<Interface>();
 
 		List<LevelInfo> StatsList = stat.LevelList.FindAll( delegate(LevelInfo ab) {return ab.Index == GetComponent<GameMaster>().PlayLevel;} );
 
