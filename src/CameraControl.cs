@@ -61,11 +61,11 @@ Vector3 camera_position = Vector3.zero;
 
 		if (Ratio >= 1.5f) {
 			StartZoom = 8;
-			GetComponent<Camera> ().orthographicSize = 8;
+			GetComponent<Camera> ().orthographicSize = StartZoom;
 			
 		} else if (Ratio < 1.5f) {
 			StartZoom = 9.5f;
-			GetComponent<Camera> ().orthographicSize = 9.5f;
+			GetComponent<Camera> ().orthographicSize = StartZoom;
 			MaxCameraOrtho = 12;
 		}
 	}
