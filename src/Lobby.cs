@@ -29,7 +29,7 @@ using System.Collections.Generic;
 		Rect windowRect0 = new Rect (20, 20, 120, 50);
 		int ShipIndexInfo = 1;
 		public float scrollX, MaxScrollX;
-		Vector2 touchStart, touchDeltaPosition;
+		Vector2 touchStart, touchPosition;
 		public bool hasMoved, ShipInfo;
 		float SI_W, SI_H, IT_W, IT_H, IT_T, IT_B;
 		
@@ -1033,18 +1033,18 @@ using System.Collections.Generic;
 					}
 					
 				  }else if (Input.GetTouch(0).phase == TouchPhase.Moved) { // If the user is scrolling
-					Vector2 newTouchDeltaPosition = touchDeltaPosition;
-					touchDeltaPosition = Input.GetTouch(0).position;
-					// The drag is the change from the last touch position. touchDeltaPosition
+					Vector2 lastTouchPosition = touchPosition;
+					touchPosition = Input.GetTouch(0).position;
+					// The drag is the change from the last touch position. touchPosition
 					// keeps the previous sample even across touches, so the first move can jump.
 					if(hasMoved && !ShipInfo){
 							if(gameMaster.levelState == GameMaster.LevelState.Lobby){
 						// Beyond the outer pages the drag moves at one third speed, giving a
 						// rubber-band effect before the snap.
 						if(ScrollLevels < 0 || ScrollLevels > Screen.width * 1){
-								ScrollLevels = ScrollLevels + (newTouchDeltaPosition.x - touchDeltaPosition.x)/3;
+								ScrollLevels = ScrollLevels + (lastTouchPosition.x - touchPosition.x)/3;
 							}else{
-								ScrollLevels = ScrollLevels + (newTouchDeltaPosition.x - touchDeltaPosition.x);
+								ScrollLevels = ScrollLevels + (lastTouchPosition.x - touchPosition.x);
 						}
 						
 			      			}else if(gameMaster.levelState == GameMaster.LevelState.StartLevel){
@@ -1053,9 +1053,9 @@ using System.Collections.Generic;
 				        		// strip, and at one third speed past either end.
 				        		if (SlotsPos.Contains (Input.GetTouch (0).position)){
 									if(scrollX >= MaxScrollX || scrollX <= 0){
-										scrollX = scrollX + (newTouchDeltaPosition.x - touchDeltaPosition.x)/3;
+										scrollX = scrollX + (lastTouchPosition.x - touchPosition.x)/3;
 									}else{
-										scrollX = scrollX + (newTouchDeltaPosition.x - touchDeltaPosition.x);
+										scrollX = scrollX + (lastTouchPosition.x - touchPosition.x);
 									}
 								}
 							}

@@ -86,7 +86,7 @@ public class PlayerMaster : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Score = total health of surviving ships + 5 per tower percent + 100 per surviving ship +
+	/// Score = health of surviving ships + 5 per team health percent + 100 per surviving ship +
 	/// wave bonus + 20 per kill + damage done. Example: 2 ships with 150 health in all, 80 percent,
 	/// 3 kills, 400 damage gives 150 + 400 + 200 + 0 + 60 + 400 = 1210.
 	/// </summary>
@@ -103,7 +103,7 @@ public class PlayerMaster : MonoBehaviour {
 		int PointHealth = 0;
 		int PointWaves = 0;
 		int PointShipsLeft = teams.TeamA.Count * 100;
-		int PointTowerProcent = canvas.ProcentA * 5; 
+		int PointHealthProcent = canvas.ProcentA * 5; 
 
 		int PointShipsKilled = curKilled * 20;
 
@@ -121,7 +121,7 @@ public class PlayerMaster : MonoBehaviour {
 			}
 		}
 
-		curLevelPoints = PointHealth + PointTowerProcent + PointShipsLeft + PointWaves + PointShipsKilled + curDoneDamage;
+		curLevelPoints = PointHealth + PointHealthProcent + PointShipsLeft + PointWaves + PointShipsKilled + curDoneDamage;
 		// ScoresList is indexed from zero while levels start at 1, so PlayLevel must be between 1
 		// and ScoresList.Count.
 		int t = GetComponent<GameMaster>().PlayLevel -1;
@@ -225,7 +225,7 @@ public class PlayerMaster : MonoBehaviour {
 			}
 		}
 
-		// A close call is a finish with tower share at or below 10 percent.
+		// A close call is a finish with the team health at or below 10 percent.
 		if(canvas.ProcentA <= 10){
 			CloseCall+=1;
 

@@ -55,9 +55,9 @@ public class TouchControl : MonoBehaviour
 				
 				if(!hasMoved){
                     CameraMove.SendMessage("OnTouchBegan", hit.point, SendMessageOptions.DontRequireReceiver);
-					Vector2 touchDeltaPosition = Input.GetTouch(0).position;
+					Vector2 touchPosition = Input.GetTouch(0).position;
 					
-					Vector2 result = (touchDeltaPosition - startPosition);
+					Vector2 result = (touchPosition - startPosition);
 					float r = Mathf.Sqrt(Mathf.Pow(result.x,2)+Mathf.Pow(result.y, 2));
 			        // A finger must move more than 15 pixels from where it first touched before
 			        // the touch counts as a pan; smaller movement still counts as a tap on lift.
@@ -140,9 +140,9 @@ public class TouchControl : MonoBehaviour
                     CameraMove.SendMessage("OnMove", hit.point, SendMessageOptions.DontRequireReceiver);}
 				
 				if(!hasMoved){
-					Vector2 touchDeltaPosition = Input.GetTouch(0).position;
+					Vector2 touchPosition = Input.GetTouch(0).position;
 					
-					Vector2 result = (touchDeltaPosition - startPosition);
+					Vector2 result = (touchPosition - startPosition);
 					float r = Mathf.Sqrt(Mathf.Pow(result.x,2)+Mathf.Pow(result.y, 2));
 			        if(r > 15){CameraMove.SendMessage("OnTouchBegan", hit.point, SendMessageOptions.DontRequireReceiver);
 						hasMoved = true;

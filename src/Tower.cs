@@ -161,10 +161,10 @@ public class Tower : MonoBehaviour {
 	/// </summary>
 	public void GetHitByPlayer(int damage)
 	{
-		var explode = Instantiate(HitAni, new Vector3(transform.position.x, transform.position.y - 0.2f, transform.position.z), Quaternion.identity) as Transform;
+		var hitAnimation = Instantiate(HitAni, new Vector3(transform.position.x, transform.position.y - 0.2f, transform.position.z), Quaternion.identity) as Transform;
 		if (GameMaster.GetComponent<PlayerMaster>().SoundEffect)
 		{
-			explode.GetComponent<AudioSource>().enabled = false;
+			hitAnimation.GetComponent<AudioSource>().enabled = false;
 		}
 		
 		// Sets the turn timer on Teams before applying damage, since the damage can destroy this
