@@ -330,8 +330,8 @@ public class GridItem : MonoBehaviour {
 		//Height on the Grid there stands a Boat/Obj
 		else if (BoatOnGrid != null)
 		{
-			// Tapping the active boat when it can't move ends its action after a short attack
-			// timer.
+			// Tapping the active boat before it has moved (Pad.canMove is still false) ends its
+			// action after a short attack timer.
 			if (BoatOnGrid.transform == GameMaster.GetComponent<Teams>().ActiveBoat && Creator.GetComponent<Pad>().canMove == false)
 			{
 				Debug.Log("Go next!");
